@@ -1,0 +1,57 @@
+using System;
+using System.Linq;
+using System.ServiceModel;
+using System.ServiceModel.Channels;
+using System.Xml;
+using System.Xml.Schema;
+using WSTransfer;
+using System.Security.Cryptography.X509Certificates;
+
+namespace LocalRepositoryService
+{
+    /// <summary>
+    /// WCF service that accepts a GetRequest and returns the data corresponding to WSDL reference mex
+    /// </summary>
+    public class ServiceMex : LocalRepositoryService.IGenericContract
+    {
+        #region IGenericContract Members
+
+        public Message ProcessMessage(Message message)
+        {
+            XmlDocument doc = new XmlDocument();
+            string path = message.Headers.To.AbsolutePath; //the service URI
+            // The whole query without its '?' is the name, so "?Orders" looks up the row named
+            // "Orders".
+            var obj = new { name = message.Headers.To.Query.Trim(new char[] { '?' }) }; //query string, the name of the Wsdl
+            string fragment = message.Headers.To.Fragment.Trim(new char[] { '#' }); //fragment, not used
+
+            #region SERVICE RECOGNITION Wsdl/?name=
+            // The path is compared exactly and case-sensitively; any other path or an empty name
+            // throws NotImplementedException.
+            if (path == "/repository/mex" && !string.IsNullOrEmpty(obj.name))
+            {
+                string wsdl = string.Empty;
+                using (var db = new RepositoryDataContext())
+                {
+                    // With duplicate names, which matching row comes first is not defined.
+                    var item = db.Wsdls.FirstOrDefault(e => e.name == obj.name);
+                    if (item != null)
+                        wsdl = item.metadata.ToString();
+                }
+                // Metadata is NOT NULL, so an empty string here means no row matched.
+                if (string.IsNullOrEmpty(wsdl))
+                    throw new Exception(string.Format("Wsdl '{0}' doesn't exist in the repository",obj.name));
+
+                doc.LoadXml(wsdl);
+                return new GetResponse(false) { Resource = doc.DocumentElement }.CreateMessage();
+            }
+            #endregion
+            // ERROR
+            else throw new NotImplementedException();
+
+
+        }
+
+        #endregion
+    }
+}

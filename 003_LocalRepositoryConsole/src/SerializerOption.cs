@@ -1,0 +1,23 @@
+namespace LocalRepositoryConsole
+{
+    /// <summary>
+    /// Message formatter 
+    /// </summary>
+    public class SerializerOption
+    {
+        /// <summary>
+        /// Gets or sets the serializer.
+        /// </summary>
+        /// <value>
+        /// The serializer.
+        /// </value>
+        public SerializerTypes Serializer { get; set; }
+        /// <summary>
+        /// Gets or sets the format.
+        /// </summary>
+        /// <value>
+        /// The format.
+        /// </value>
+        public SerializerFormat Format { get; set; }
+    }
+}
