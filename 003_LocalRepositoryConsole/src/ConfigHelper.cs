@@ -174,13 +174,13 @@ namespace LocalRepositoryConsole
         /// <param name="bindingNamespace"></param>
         /// <param name="xmlBinding"></param>
         /// <returns></returns>
-        public static Binding CreateBinding(string bindingName, string bindingNamespace, string xmlBinding)
+        public static System.ServiceModel.Channels.Binding CreateBinding(string bindingName, string bindingNamespace, string xmlBinding)
         {
             // The fragment is wrapped in a bindings root, so xmlBinding must hold binding-kind
             // elements such as basicHttpBinding.
             BindingsSection bindings = DeserializeSection<BindingsSection>(string.Format("<bindings>{0}</bindings>", xmlBinding));
 
-            Binding binding = ConfigHelper.CreateEndpointBinding(bindingName, bindings);
+            System.ServiceModel.Channels.Binding binding = ConfigHelper.CreateEndpointBinding(bindingName, bindings);
             // A null or empty namespace keeps the binding's default namespace.
             if (!String.IsNullOrEmpty(bindingNamespace)) binding.Namespace = bindingNamespace;
 

@@ -20,7 +20,7 @@ namespace LocalRepositoryConsole
         private string name;
         private string nspace;
         private bool mustUnderstand;
-        private ProtectionLevel protectionLevel;
+        private System.Net.Security.ProtectionLevel protectionLevel;
         private string actor;
         private bool typedHeader;
         private bool multiple;
@@ -59,8 +59,8 @@ namespace LocalRepositoryConsole
         /// <summary>
         /// Gets or sets the protection level of the header when it goes over the wire.
         /// </summary>
-        [System.ComponentModel.DefaultValue(ProtectionLevel.None)]
-        public ProtectionLevel ProtectionLevel
+        [System.ComponentModel.DefaultValue(System.Net.Security.ProtectionLevel.None)]
+        public System.Net.Security.ProtectionLevel ProtectionLevel
         {
             get { return this.protectionLevel; }
             set { this.protectionLevel = value; }
@@ -151,7 +151,7 @@ namespace LocalRepositoryConsole
             // ProtectionLevel is the only attribute read without a null check, so a Header element
             // without it throws here; parsing ignores case, so "sign" and "Sign" both load.
             this.ProtectionLevel =
-                (ProtectionLevel)Enum.Parse(typeof(ProtectionLevel), headerElement.Attribute("ProtectionLevel").Value, true);
+                (System.Net.Security.ProtectionLevel)Enum.Parse(typeof(System.Net.Security.ProtectionLevel), headerElement.Attribute("ProtectionLevel").Value, true);
             this.SourceUrl = headerElement.Attribute("SourceUrl") == null ? string.Empty : headerElement.Attribute("SourceUrl").Value;
             // Only the first xs:schema child is kept; any other child elements are dropped, and
             // Schema stays null when none exists.

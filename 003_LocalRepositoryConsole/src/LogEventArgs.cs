@@ -15,4 +15,6 @@ namespace LocalRepositoryConsole
         /// </value>
         public string Message { get; set; }
     }
+
+    public delegate void LogEventHandler(object sender, LogEventArgs e);
 }

@@ -36,4 +36,6 @@ namespace LocalRepositoryConsole
         /// </value>
         public object Tag { get; set; }
     }
+
+    public delegate void SelectEventHandler(object sender, SelectEventArgs e);
 }

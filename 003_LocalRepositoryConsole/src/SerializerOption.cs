@@ -20,4 +20,10 @@ namespace LocalRepositoryConsole
         /// </value>
         public SerializerFormat Format { get; set; }
     }
+
+    public enum SerializerTypes { AutoSerializer, DataContractSerializer, XmlSerializer }
+
+    public enum SerializerFormat { Default }
+
+    public enum DirectionType { Input = 0, Output = 1 }
 }

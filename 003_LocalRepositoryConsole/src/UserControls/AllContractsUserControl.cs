@@ -70,9 +70,9 @@ namespace LocalRepositoryConsole.UserControls
 
             this.SubscribeEventOperationSelect(new SelectEventHandler(OnOperationSelect));
 
-            if (((View)view).ScopeNode is LocalRepositoryConsole.ContractModel.ContractsNode)
+            if (((Microsoft.ManagementConsole.View)view).ScopeNode is LocalRepositoryConsole.ContractModel.ContractsNode)
                 {
-                LocalRepositoryConsole.ContractModel.ContractsNode node = ((View)view).ScopeNode as LocalRepositoryConsole.ContractModel.ContractsNode;
+                LocalRepositoryConsole.ContractModel.ContractsNode node = ((Microsoft.ManagementConsole.View)view).ScopeNode as LocalRepositoryConsole.ContractModel.ContractsNode;
 
                 this.RaiseEventContractSelect +=
                     delegate(object source, SelectEventArgs e)

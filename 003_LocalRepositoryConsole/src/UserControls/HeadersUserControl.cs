@@ -25,7 +25,7 @@ namespace LocalRepositoryConsole.UserControls
             buttonAddHeader.Enabled = false;
             // Protection level defaults to None, so the Enum.Parse in buttonAddHeader_Click always
             // gets a valid name.
-            comboBoxProtectionLevel.Text = ProtectionLevel.None.ToString();
+            comboBoxProtectionLevel.Text = System.Net.Security.ProtectionLevel.None.ToString();
         }
 
         protected override void DestroyHandle()

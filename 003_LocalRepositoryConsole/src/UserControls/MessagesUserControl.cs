@@ -5,11 +5,8 @@ namespace LocalRepositoryConsole.UserControls
     using System.ComponentModel;
     using System.Linq;
     using System.Windows.Forms;
-    using Extensions;
-    using LINQExtensions;
     using System.ServiceModel.Description;
     using LocalRepositoryConsole;
-    using LocalRepository;
     using System.Transactions;
     using System.Xml.Schema;
     using System.Xml.Serialization;
@@ -17,7 +14,6 @@ namespace LocalRepositoryConsole.UserControls
     using System.Collections;
     using System.Reflection.Emit;
     using Microsoft.ManagementConsole;
-    using Microsoft.ManagementConsole.Advanced;
     using System.Reflection;
     using System.Linq.Expressions;
 
@@ -237,9 +233,9 @@ namespace LocalRepositoryConsole.UserControls
                     using (var transaction = new TransactionScope())
                     {
                         var id = new Guid((string)this.dataGridViewMessages.SelectedRows[0].Cells["ColumnId"].Value);
-                        Message msg = (from m in ctx.Messages
+                        LocalRepositoryConsole.Message msg = (from m in ctx.Messages
                                      where m.id == id
-                                     select m).FirstOrDefault<Message>();
+                                     select m).FirstOrDefault<LocalRepositoryConsole.Message>();
                         if (msg == null)
                             throw new Exception("Internal error: the requested message doesn't exist in the repository");
 
@@ -308,7 +304,7 @@ namespace LocalRepositoryConsole.UserControls
 
                 LocalRepositoryDataContext ctx = ((LocalRepositorySnapIn)this.view.SnapIn).Repository;
 
-                IEnumerable<Message> qry = null;
+                IEnumerable<LocalRepositoryConsole.Message> qry = null;
                 if( direction == null)
                     qry = from m in ctx.Messages select m;
                 else qry = from m in ctx.Messages 
@@ -339,7 +335,7 @@ namespace LocalRepositoryConsole.UserControls
         private void LoadDetailMessage(Guid messageId)
         {
             var ctx = ((LocalRepositorySnapIn)this.view.SnapIn).Repository;
-            Message message = ctx.Messages.FirstOrDefault(e => e.id == messageId);
+            LocalRepositoryConsole.Message message = ctx.Messages.FirstOrDefault(e => e.id == messageId);
             if (message != null)
             {
                 MessageProperties msg = new MessageProperties()
@@ -404,7 +400,7 @@ namespace LocalRepositoryConsole.UserControls
                 while (true)
                 {
                     LocalRepositoryDataContext ctx = ((LocalRepositorySnapIn)this.view.SnapIn).Repository;
-                    Message msg = ctx.Messages.FirstOrDefault(m => m.id == msgId);
+                    LocalRepositoryConsole.Message msg = ctx.Messages.FirstOrDefault(m => m.id == msgId);
                     if (msg == null)
                         throw new Exception("The message is not in the repository");
 

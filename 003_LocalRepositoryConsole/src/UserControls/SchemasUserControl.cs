@@ -8,7 +8,6 @@ using System.Transactions;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using Microsoft.ManagementConsole;
-using LocalRepositoryConsole.Helpers;
 using ESBconsole.UserControls;
 
 namespace LocalRepositoryConsole.UserControls
