@@ -24,9 +24,7 @@ namespace LocalRepositoryConsole
         /// <returns></returns>
         public static T DeserializeSection<T>(string config) where T : class
         {
-            // T needs a public parameterless constructor, otherwise Activator throws before any
-            // XML is read.
-            T section = Activator.CreateInstance<T>();
+            T section = null;
 
             // ASCII encoding turns any non-ASCII character into '?'. Leading CR, LF and spaces are
             // trimmed so the text starts at its first markup; tabs are kept.
@@ -38,22 +36,25 @@ namespace LocalRepositoryConsole
             using (MemoryStream memoryStream = new MemoryStream(encodedString))
             using (XmlReader reader = XmlReader.Create(memoryStream, settings))
             {
+                string file = Path.GetTempFileName();
                 try
                 {
-                    //get method DeserializeSection from configurationSection
-                    //make invoke for section
-                    System.Type configurationSection = typeof(ConfigurationSection);
-                    // ConfigurationSection.DeserializeSection(XmlReader) is not public, so it is
-                    // reached through reflection. If it is not found, Invoke fails and the error
-                    // is rewrapped below.
-                    MethodInfo method = configurationSection.GetMethod("DeserializeSection", BindingFlags.NonPublic | BindingFlags.Instance);
-                    method.Invoke(section, new object[] { reader });
+                    // The fragment is read as the system.serviceModel section named by its root
+                    // element, from a configuration mapped on a temp file, because the non-public
+                    // ConfigurationSection.DeserializeSection fails outside a configuration context.
+                    reader.MoveToContent();
+                    File.WriteAllText(file, "<configuration><system.serviceModel>" + Encoding.ASCII.GetString(encodedString) + "</system.serviceModel></configuration>");
+                    Configuration configuration = ConfigurationManager.OpenMappedExeConfiguration(new ExeConfigurationFileMap() { ExeConfigFilename = file }, ConfigurationUserLevel.None);
+                    section = (T)(object)configuration.GetSection("system.serviceModel/" + reader.LocalName);
                 }
                 catch (Exception ex)
                 {
-                    // Reflection wraps errors in TargetInvocationException, so the inner message
-                    // is the useful one.
-                    throw new Exception(string.Format("DeserializeSection<{0}> failed, {1}", section.ToString(), ex.InnerException == null ? ex.Message : ex.InnerException.Message));
+                    // Configuration errors may wrap the cause, so the inner message is the useful one.
+                    throw new Exception(string.Format("DeserializeSection<{0}> failed, {1}", typeof(T).ToString(), ex.InnerException == null ? ex.Message : ex.InnerException.Message));
+                }
+                finally
+                {
+                    File.Delete(file);
                 }
             }
             return section;
@@ -129,13 +130,13 @@ namespace LocalRepositoryConsole
                 // Only the binding types listed here are built. Any other configured type throws.
                 if (configuredBinding.BindingType == typeof(NetNamedPipeBinding)) binding = new NetNamedPipeBinding();
                 else if (configuredBinding.BindingType == typeof(NetTcpBinding)) binding = new NetTcpBinding();
-                else if (configuredBinding.BindingType == typeof(NetTcpContextBinding)) binding = new NetTcpContextBinding();
+                else if (configuredBinding.BindingType.FullName == "System.ServiceModel.NetTcpContextBinding") binding = (System.ServiceModel.Channels.Binding)Activator.CreateInstance(configuredBinding.BindingType);
                 else if (configuredBinding.BindingType == typeof(NetPeerTcpBinding)) binding = new NetPeerTcpBinding();
                 else if (configuredBinding.BindingType == typeof(NetMsmqBinding)) binding = new NetMsmqBinding();
                 else if (configuredBinding.BindingType == typeof(WSHttpBinding)) binding = new WSHttpBinding();
-                else if (configuredBinding.BindingType == typeof(WSHttpContextBinding)) binding = new WSHttpContextBinding();
+                else if (configuredBinding.BindingType.FullName == "System.ServiceModel.WSHttpContextBinding") binding = (System.ServiceModel.Channels.Binding)Activator.CreateInstance(configuredBinding.BindingType);
                 else if (configuredBinding.BindingType == typeof(BasicHttpBinding)) binding = new BasicHttpBinding();
-                else if (configuredBinding.BindingType == typeof(BasicHttpContextBinding)) binding = new BasicHttpContextBinding();
+                else if (configuredBinding.BindingType.FullName == "System.ServiceModel.BasicHttpContextBinding") binding = (System.ServiceModel.Channels.Binding)Activator.CreateInstance(configuredBinding.BindingType);
                 else if (configuredBinding.BindingType == typeof(WebHttpBinding)) binding = new WebHttpBinding();
                 else if (configuredBinding.BindingType == typeof(WSDualHttpBinding)) binding = new WSDualHttpBinding();
                 else if (configuredBinding.BindingType == typeof(WSFederationHttpBinding)) binding = new WSFederationHttpBinding();

@@ -225,6 +225,28 @@ namespace LocalRepositoryConsole.UserControls
             this.splitContainer1.SplitterDistance = splitContainer1.ClientSize.Height / 2;
             if (this.Parent != null)
                 this.xmlNotepadPanelControl1.XmlNotepadForm.XmlTreeView.ResizerPosition = this.Parent.ClientSize.Width / 2;
+            // Only the bindings node's own view loads here; the popup list loads by itself.
+            if (view.ScopeNode is LocalRepositoryConsole.ContractModel.BindingsNode)
+            {
+                LocalRepositoryConsole.ContractModel.BindingsNode node = view.ScopeNode as LocalRepositoryConsole.ContractModel.BindingsNode;
+                Microsoft.ManagementConsole.Action itemCompile = new Microsoft.ManagementConsole.Action("Compile Binding", "Compile selected binding", 0, "CompileBinding");
+                EventHandler onRefresh = delegate(object source, EventArgs args) { this.ClearBinding(); this.LoadBindings(); };
+                EventHandler onDelete = delegate(object source, EventArgs args) { if (this.DeleteSelectedBinding()) this.LoadBindings(); };
+                EventHandler onCompile = delegate(object source, EventArgs args) { this.CompileBinding(this.SelectedBinding); };
+                this.LoadBindings();
+                node.RaiseEventOnRefresh += onRefresh;
+                node.RaiseEventOnDelete += onDelete;
+                node.RaiseEventOnCompile += onCompile;
+                this.RaiseEventOperationSelect += delegate(object source, EventArgs args) { if (!node.ActionsPaneItems.Contains(itemCompile)) node.ActionsPaneItems.Add(itemCompile); };
+                // Opening the node's other view destroys this one, which then lets go of the node.
+                this.Disposed += delegate(object source, EventArgs args)
+                {
+                    node.RaiseEventOnRefresh -= onRefresh;
+                    node.RaiseEventOnDelete -= onDelete;
+                    node.RaiseEventOnCompile -= onCompile;
+                    node.ActionsPaneItems.Remove(itemCompile);
+                };
+            }
         }
         protected virtual void OnBindingClick()
         {

@@ -209,7 +209,7 @@ namespace LocalRepositoryConsole.UserControls
             this.comboBoxType.Name = "comboBoxType";
             this.comboBoxType.Size = new System.Drawing.Size(303, 21);
             this.comboBoxType.TabIndex = 3;
-            this.comboBoxType.TextChanged += new System.EventHandler(this.comboBoxType_TextChanged);
+            this.comboBoxType.SelectedIndexChanged += new System.EventHandler(this.comboBoxType_TextChanged);
             // 
             // comboBoxSchema
             // 
@@ -941,6 +941,7 @@ namespace LocalRepositoryConsole.UserControls
             comboBoxType.Items.Add(mp.Type);
             textBoxSchema.Text = mp.Body;
             textBoxHeaders.Text = mp.Headers;
+            headersUserControl1.Headers = mp.Headers;
             labelId.Text = "id: " + mp.Id;
             comboBoxSchema.SelectedIndex = 0;
             comboBoxType.SelectedIndex = 0;
@@ -1042,6 +1043,7 @@ namespace LocalRepositoryConsole.UserControls
                     // XmlSchema.Includes = xsd:import collection
                     foreach (XmlSchemaImport importedSchema in s1.Includes)
                     {
+                        Schema imported = null;
                         // If schema can be imported with attribute namespace -> save it
                         if (importedSchema.Schema == null && string.IsNullOrEmpty(importedSchema.SchemaLocation))
                         {
@@ -1054,19 +1056,19 @@ namespace LocalRepositoryConsole.UserControls
                                 // No valid schema encountered to safe in local repository:
                                 continue;
                             }
-                            CreateSchema(repository, schemas, importedSchema.Schema, importedSchema.Namespace, mp.SourceUrl);
+                            imported = CreateSchema(repository, schemas, importedSchema.Schema, importedSchema.Namespace, mp.SourceUrl);
                             importedSchema.Schema.SourceUri = mp.SourceUrl;
                         }
                         // If schema can be imported or included with valid schema and schemalocation -> save it
                         else if (importedSchema.Schema != null && !string.IsNullOrEmpty(importedSchema.SchemaLocation))
                         {
-                            CreateSchema(repository, schemas, importedSchema.Schema, importedSchema.Namespace, importedSchema.SchemaLocation);
+                            imported = CreateSchema(repository, schemas, importedSchema.Schema, importedSchema.Namespace, importedSchema.SchemaLocation);
                             if (string.IsNullOrEmpty(importedSchema.Schema.SourceUri))
                                 importedSchema.Schema.SourceUri = importedSchema.SchemaLocation;
                         }
                         else if (importedSchema.Schema != null && string.IsNullOrEmpty(importedSchema.SchemaLocation))
                         {
-                            CreateSchema(repository, schemas, importedSchema.Schema, importedSchema.Namespace, mp.SourceUrl);
+                            imported = CreateSchema(repository, schemas, importedSchema.Schema, importedSchema.Namespace, mp.SourceUrl);
                             if (string.IsNullOrEmpty(importedSchema.Schema.SourceUri))
                                 importedSchema.Schema.SourceUri = mp.SourceUrl;
                         }
@@ -1079,13 +1081,15 @@ namespace LocalRepositoryConsole.UserControls
                                 // No valid schema encountered to safe in local repository:
                                 continue;
                             }
-                            CreateSchema(repository, schemas, importedSchema.Schema, importedSchema.Namespace, importedSchema.SchemaLocation);
+                            imported = CreateSchema(repository, schemas, importedSchema.Schema, importedSchema.Namespace, importedSchema.SchemaLocation);
                             if (string.IsNullOrEmpty(importedSchema.Schema.SourceUri))
                                 importedSchema.Schema.SourceUri = importedSchema.SchemaLocation;
                         }
                         // Schemas reached through an import are taken off the list so the loop
                         // below does not store them a second time under the WSDL's source URL.
                         xmlSchemasToRemove.Remove(importedSchema.Schema);
+                        if (imported != null && mp.Schema == importedSchema.Namespace)
+                            schema = imported;
                     }
                 }
 

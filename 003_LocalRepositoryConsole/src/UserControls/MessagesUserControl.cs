@@ -67,6 +67,21 @@ namespace LocalRepositoryConsole.UserControls
             this.MessageUserControl.DefaultProperties();
             this.MessageUserControl.EnableXmlNotepadHeaders = false;
             
+            // The schema of an edited message is picked from a popup list of the repository's schemas.
+            PopupSchemasUserControl popupSchemas = new PopupSchemasUserControl();
+            popupSchemas.Initialize(view);
+            this.MessageUserControl.RegisterSchemaDropDownControl(popupSchemas);
+            popupSchemas.SubscribeSchemaDoubleSelect(delegate(object source, SelectEventArgs e) { this.MessageUserControl.UpdateSchemaProperty(e.Name, e.Id); });
+
+            if (view.ScopeNode is LocalRepositoryConsole.ContractModel.MessagesNode)
+            {
+                LocalRepositoryConsole.ContractModel.MessagesNode node = view.ScopeNode as LocalRepositoryConsole.ContractModel.MessagesNode;
+                Microsoft.ManagementConsole.Action itemCompile = new Microsoft.ManagementConsole.Action("Compile Message", "Compile selected message to CLR types", 0, "CompileMessage");
+                node.RaiseEventOnRefresh += delegate(object source, EventArgs args) { this.ClearMessages(); this.LoadMessages(); };
+                node.RaiseEventOnDelete += delegate(object source, EventArgs args) { if (this.DeleteSelectedMessage()) this.LoadMessages(); };
+                node.RaiseEventOnCompile += delegate(object source, EventArgs args) { this.CompileMessage(this.SelectedMessage); };
+                this.RaiseEventMessageSelect += delegate(object source, EventArgs args) { if (!node.ActionsPaneItems.Contains(itemCompile)) node.ActionsPaneItems.Add(itemCompile); };
+            }
         }
         
         #endregion
@@ -209,6 +224,9 @@ namespace LocalRepositoryConsole.UserControls
             // Double-clicking a row shrinks the list to just above its minimum height, giving the
             // detail pane most of the space.
             splitContainer1.SplitterDistance = splitContainer1.Panel1MinSize + 2;
+            // The double-clicked message opens for editing; Finish saves the edit as a message.
+            this.messageUserControl1.ModifyProperties(this.SelectedMessage);
+            this.messageUserControl1.EnableXmlNotepadHeaders = true;
 
         }
 
@@ -354,6 +372,7 @@ namespace LocalRepositoryConsole.UserControls
                     Headers = message.headers == null ? string.Empty : message.headers.ToString()
                 };
 
+                this.messageUserControl1.EnableXmlNotepadHeaders = false;
                 this.messageUserControl1.ShowProperties(msg);
             }
         }

@@ -27,6 +27,7 @@ namespace LocalRepositoryConsole.Views
 
         public void Load()
         {
+            ((MessagesUserControl)this.Control).LoadMessages();
         }
 
         public void Save()
