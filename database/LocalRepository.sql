@@ -1,5 +1,6 @@
 -- Schema of the Local Repository: every table that the two data contexts map
 -- (LocalRepositoryService.RepositoryDataContext and LocalRepositoryConsole.LocalRepositoryDataContext).
+-- Foreign keys follow the data context's foreign-key associations.
 -- Make a repository file:  sqlite3 LocalRepository.sdf < database/LocalRepository.sql
 
 CREATE TABLE Wsdl (
@@ -41,8 +42,8 @@ CREATE TABLE Contracts (
     createdDT DATETIME NOT NULL,
     name VARCHAR(256),
     namespace VARCHAR(256),
-    sessionMode TINYINT NOT NULL,
-    protectionLevel TINYINT NOT NULL,
+    sessionMode TINYINT NOT NULL REFERENCES SessionModes (id),
+    protectionLevel TINYINT NOT NULL REFERENCES ProtectionLevels (id),
     sourceUrl VARCHAR(256),
     preview VARCHAR(1024),
     description VARCHAR(512)
@@ -65,15 +66,15 @@ CREATE TABLE Endpoints (
     createdDT DATETIME NOT NULL,
     updatedDT DATETIME,
     address VARCHAR(256) NOT NULL,
-    contractId UNIQUEIDENTIFIER NOT NULL,
-    bindingId UNIQUEIDENTIFIER NOT NULL,
+    contractId UNIQUEIDENTIFIER NOT NULL REFERENCES Contracts (id),
+    bindingId UNIQUEIDENTIFIER NOT NULL REFERENCES Bindings (id),
     bindingName VARCHAR(256),
     bindingNamespace VARCHAR(256),
     listenUri VARCHAR(256),
     listenUriMode VARCHAR(256),
     behaviorConfiguration VARCHAR(256),
     policyId UNIQUEIDENTIFIER,
-    wsdlId UNIQUEIDENTIFIER,
+    wsdlId UNIQUEIDENTIFIER REFERENCES Wsdl (id),
     sourceUrl VARCHAR(256),
     description VARCHAR(512),
     tag VARCHAR(2048)
@@ -95,9 +96,9 @@ CREATE TABLE Messages (
     version VARCHAR(24) NOT NULL,
     action VARCHAR(256),
     direction BIT NOT NULL,
-    protectionLevel TINYINT NOT NULL,
+    protectionLevel TINYINT NOT NULL REFERENCES ProtectionLevels (id),
     schemaType VARCHAR(256),
-    schemaId UNIQUEIDENTIFIER,
+    schemaId UNIQUEIDENTIFIER REFERENCES Schemas (id),
     isTyped BIT NOT NULL,
     typeFullName VARCHAR(256),
     body XML,
@@ -116,7 +117,7 @@ CREATE TABLE Operations (
     isOneWay BIT NOT NULL,
     isInitiating BIT NOT NULL,
     isTerminating BIT NOT NULL,
-    protectionLevel TINYINT NOT NULL,
+    protectionLevel TINYINT NOT NULL REFERENCES ProtectionLevels (id),
     inputMessageId UNIQUEIDENTIFIER,
     outputMessageId UNIQUEIDENTIFIER,
     policyId UNIQUEIDENTIFIER,

@@ -60,7 +60,15 @@ namespace System.Data.SqlServerCe
         public override string ServerVersion { get { return Inner.ServerVersion; } }
         public override ConnectionState State { get { return Inner.State; } }
         public override void ChangeDatabase(string databaseName) { Inner.ChangeDatabase(databaseName); }
-        public override void Open() { Inner.Open(); }
+        /// <summary>
+        /// SQLite checks the schema's foreign keys only when a connection asks for it, as SQL Server always does.
+        /// </summary>
+        public override void Open()
+        {
+            Inner.Open();
+            using (SqliteCommand pragma = new SqliteCommand("PRAGMA foreign_keys = ON", Inner))
+                pragma.ExecuteNonQuery();
+        }
         public override void Close() { Inner.Close(); }
 
         public override void EnlistTransaction(System.Transactions.Transaction transaction)

@@ -40,13 +40,13 @@ namespace LocalRepositoryConsole.Tests
         }
 
         [Fact]
-        public void AllBindingsListsCompilesAndDeletesTheSelectedBinding()
+        public void AllBindingsListsCompilesAndDeletesTheSelectedBindingThatNoEndpointUses()
         {
             string file;
             using (ConsoleWindow window = TestRepository.Open(out file))
             {
                 EndpointsTests.Seed(window, "Orders");
-                EndpointsTests.Seed(window, "Billing");
+                Endpoint billing = EndpointsTests.Seed(window, "Billing");
                 BindingsNode node = TestRepository.Node<BindingsNode>(window);
                 Control list = window.ShowView(node).Control;
                 Assert.Equal(new[] { "BillingBinding", "OrdersBinding" }, EndpointsTests.Names(list, "dataGridViewBindings"));
@@ -55,9 +55,16 @@ namespace LocalRepositoryConsole.Tests
                 Assert.Equal("OrdersBinding", (string)XElement.Parse(EndpointsTests.Editor(list).GetCurrentXmlDocument).Element("binding").Attribute("name"));
                 Assert.Empty(Dialogs.Answer("Abort", () => window.RunAction(node, "Compile Binding")));
 
+                TestRepository.Repository(window).Endpoints.DeleteOnSubmit(billing);
+                TestRepository.Repository(window).SubmitChanges();
+                EndpointsTests.Click(list, "dataGridViewBindings", "BillingBinding");
                 Dialogs.Answer("Yes", () => window.Delete(node));
-                Assert.Equal(new[] { "BillingBinding" }, EndpointsTests.Names(list, "dataGridViewBindings"));
-                Assert.Equal(new[] { "BillingBinding" }, TestRepository.Repository(window).Bindings.Select(b => b.name));
+                Assert.Equal(new[] { "OrdersBinding" }, EndpointsTests.Names(list, "dataGridViewBindings"));
+
+                // The Orders endpoint still uses its binding: the repository refuses the delete.
+                EndpointsTests.Click(list, "dataGridViewBindings", "OrdersBinding");
+                Assert.Contains("FOREIGN KEY", Dialogs.Answer("Yes", () => window.Delete(node)).Last());
+                Assert.Equal(new[] { "OrdersBinding" }, TestRepository.Repository(window).Bindings.Select(b => b.name));
             }
         }
 

@@ -22,9 +22,10 @@ namespace LocalRepositoryConsole.Tests
             {
                 Import(window, WriteWsdl(), "GetOrder", "PlaceOrder");
                 LocalRepositoryDataContext repository = TestRepository.Repository(window);
-                Endpoint endpoint = new Endpoint { id = Guid.NewGuid(), name = "Orders", version = "1.0", createdDT = DateTime.Now,
-                                                   address = "http://localhost:8080/orders", contractId = repository.Contracts.Single().id, bindingId = Guid.NewGuid() };
-                repository.Endpoints.InsertOnSubmit(endpoint);
+                Endpoint endpoint = EndpointsTests.Seed(window, "Orders2");
+                Contract seeded = endpoint.Contract;
+                endpoint.Contract = repository.Contracts.Single(c => c.name == "IOrders");
+                repository.Contracts.DeleteOnSubmit(seeded);
                 repository.SubmitChanges();
 
                 ContractsNode node = TestRepository.Node<ContractsNode>(window);
@@ -32,7 +33,7 @@ namespace LocalRepositoryConsole.Tests
                 Click(list, "dataGridViewContracts", "IOrders", "ColumnName");
                 Assert.Equal(new[] { "IOrders" }, Column(list, "dataGridViewContracts", "ColumnName"));
                 Assert.Equal(new[] { "GetOrder", "PlaceOrder" }, Column(list, "dataGridViewOperations", "ColumnName"));
-                Assert.Equal(new[] { "Orders" }, Column(list, "dataGridViewEndpoints", "ColumnEndpointName"));
+                Assert.Equal(new[] { "Orders2" }, Column(list, "dataGridViewEndpoints", "ColumnEndpointName"));
                 Assert.StartsWith("Delete denied. The Contract 'IOrders' is active by 1 endpoint(s)", Dialogs.Answer("Yes", () => window.Delete(node)).Last());
 
                 repository.Endpoints.DeleteOnSubmit(endpoint);
