@@ -92,9 +92,8 @@ namespace LocalRepositoryConsole.Tests
         }
 
         /// <summary>
-        /// A WSDL file of IOrders exported by WsdlExporter, its schemas in wsdl:types in place of the
-        /// exporter's Imports schema (MessageUserControl.SaveMessage finds no message schema that is
-        /// reached through an xsd:import).
+        /// A WSDL file of IOrders exported by WsdlExporter, its schemas added to wsdl:types beside the
+        /// exporter's Imports schema, which reaches them through xsd:import.
         /// </summary>
         internal static string WriteWsdl()
         {
@@ -105,7 +104,7 @@ namespace LocalRepositoryConsole.Tests
                 exporter.GetGeneratedMetadata().WriteTo(writer);
             XNamespace wsdl = "http://schemas.xmlsoap.org/wsdl/";
             XElement definitions = metadata.Descendants(wsdl + "definitions").Single();
-            definitions.Element(wsdl + "types").ReplaceNodes(metadata.Descendants(XNamespace.Get(XmlSchema.Namespace) + "schema").Where(s => s.Parent.Name.LocalName == "MetadataSection").ToList());
+            definitions.Element(wsdl + "types").Add(metadata.Descendants(XNamespace.Get(XmlSchema.Namespace) + "schema").Where(s => s.Parent.Name.LocalName == "MetadataSection").ToList());
             string file = Path.Combine(Path.GetTempPath(), "Orders-" + Guid.NewGuid().ToString("N") + ".wsdl");
             definitions.Save(file);
             return file;
