@@ -31,16 +31,16 @@ namespace LocalRepositoryConsole.Tests
                 ContractsNode node = TestRepository.Node<ContractsNode>(window);
                 Control list = window.ShowView(node).Control;
                 Click(list, "dataGridViewContracts", "IOrders", "ColumnName");
-                Assert.Equal(new[] { "IOrders" }, Column(list, "dataGridViewContracts", "ColumnName"));
-                Assert.Equal(new[] { "GetOrder", "PlaceOrder" }, Column(list, "dataGridViewOperations", "ColumnName"));
-                Assert.Equal(new[] { "Orders2" }, Column(list, "dataGridViewEndpoints", "ColumnEndpointName"));
+                Assert.Equal(new[] { "IOrders" }, EndpointsTests.Column(list, "dataGridViewContracts", "ColumnName"));
+                Assert.Equal(new[] { "GetOrder", "PlaceOrder" }, EndpointsTests.Column(list, "dataGridViewOperations", "ColumnName"));
+                Assert.Equal(new[] { "Orders2" }, EndpointsTests.Column(list, "dataGridViewEndpoints", "ColumnEndpointName"));
                 Assert.StartsWith("Delete denied. The Contract 'IOrders' is active by 1 endpoint(s)", Dialogs.Answer("Yes", () => window.Delete(node)).Last());
 
                 repository.Endpoints.DeleteOnSubmit(endpoint);
                 repository.SubmitChanges();
                 window.Refresh(node);
                 Assert.Single(Dialogs.Answer("Yes", () => window.Delete(node)));
-                Assert.Empty(Column(list, "dataGridViewContracts", "ColumnName"));
+                Assert.Empty(EndpointsTests.Column(list, "dataGridViewContracts", "ColumnName"));
                 Assert.Empty(repository.Contracts);
                 Assert.Empty(repository.GroupOfOperations);
                 Assert.Equal(2, repository.Operations.Count());
@@ -74,11 +74,6 @@ namespace LocalRepositoryConsole.Tests
                 Contract saved = TestRepository.Repository(window).Contracts.Single();
                 Assert.Equal(new object[] { "IOrders", "2.0", (byte)1, "orders service" }, new object[] { saved.name, saved.version, saved.sessionMode, saved.description });
             }
-        }
-
-        private static IEnumerable<string> Column(Control view, string grid, string column)
-        {
-            return Find<DataGridView>(view, grid).Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[column].Value);
         }
     }
 }

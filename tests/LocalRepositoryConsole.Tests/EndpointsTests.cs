@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using ESBconsole.UserControls;
@@ -140,12 +138,7 @@ namespace LocalRepositoryConsole.Tests
         /// </summary>
         internal static void Click(Control view, string grid, string name)
         {
-            var dataGridView = (DataGridView)view.Controls.Find(grid, true)[0];
-            DataGridViewCell cell = dataGridView.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells["ColumnName"].Value == name).Cells["ColumnName"];
-            dataGridView.CurrentCell = cell;
-            Rectangle bounds = dataGridView.GetCellDisplayRectangle(cell.ColumnIndex, cell.RowIndex, false);
-            typeof(Control).GetMethod("OnMouseClick", BindingFlags.NonPublic | BindingFlags.Instance)
-                           .Invoke(dataGridView, new object[] { new MouseEventArgs(MouseButtons.Left, 1, bounds.X + 2, bounds.Y + 2, 0) });
+            OperationsTests.Click(view, grid, name, "ColumnName");
         }
 
         private static IEnumerable<Control> Controls(Control control)
