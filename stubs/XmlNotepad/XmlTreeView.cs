@@ -26,7 +26,7 @@ namespace Microsoft.XmlNotepad
         {
             tree.HideSelection = false;
             tree.Cursor = Cursors.Default;
-            tree.AfterSelect += (s, e) => ShowValue();
+            tree.AfterSelect += (s, e) => { if (!showing) ShowValue(); };
             editor.Multiline = true;
             editor.Cursor = Cursors.IBeam;
             editor.ScrollBars = ScrollBars.Both;
@@ -114,13 +114,14 @@ namespace Microsoft.XmlNotepad
         }
 
         // An element takes the edited text once it parses as one element; other nodes take it as their value.
+        // An empty document takes the typed text as its element once it parses.
         private void ApplyValue()
         {
             var treeNode = tree.SelectedNode;
-            if (showing || treeNode == null)
+            if (showing || (treeNode == null && document.DocumentElement != null))
                 return;
-            var node = (XmlNode)treeNode.Tag;
-            if (node.NodeType == XmlNodeType.Element)
+            var node = treeNode == null ? null : (XmlNode)treeNode.Tag;
+            if (node == null || node.NodeType == XmlNodeType.Element)
             {
                 XmlNode replacement;
                 try
@@ -136,7 +137,15 @@ namespace Microsoft.XmlNotepad
                 editor.BackColor = replacement == null ? Color.MistyRose : SystemColors.Window;
                 if (replacement == null)
                     return;
-                node.ParentNode.ReplaceChild(replacement, node);
+                if (node == null)
+                {
+                    document.AppendChild(replacement);
+                    showing = true;
+                    tree.SelectedNode = treeNode = tree.Nodes.Add(string.Empty);
+                    showing = false;
+                }
+                else
+                    node.ParentNode.ReplaceChild(replacement, node);
                 var fresh = CreateTreeNode(replacement);
                 treeNode.Tag = replacement;
                 treeNode.Text = fresh.Text;
