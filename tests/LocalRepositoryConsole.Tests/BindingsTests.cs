@@ -55,15 +55,16 @@ namespace LocalRepositoryConsole.Tests
                 Assert.Equal("OrdersBinding", (string)XElement.Parse(EndpointsTests.Editor(list).GetCurrentXmlDocument).Element("binding").Attribute("name"));
                 Assert.Empty(Dialogs.Answer("Abort", () => window.RunAction(node, "Compile Binding")));
 
-                TestRepository.Repository(window).Endpoints.DeleteOnSubmit(billing);
-                TestRepository.Repository(window).SubmitChanges();
-                EndpointsTests.Click(list, "dataGridViewBindings", "BillingBinding");
-                Dialogs.Answer("Yes", () => window.Delete(node));
-                Assert.Equal(new[] { "OrdersBinding" }, EndpointsTests.Names(list, "dataGridViewBindings"));
-
                 // The Orders endpoint still uses its binding: the repository refuses the delete.
                 EndpointsTests.Click(list, "dataGridViewBindings", "OrdersBinding");
                 Assert.Contains("FOREIGN KEY", Dialogs.Answer("Yes", () => window.Delete(node)).Last());
+
+                // The refused delete is not sent again with the next one.
+                TestRepository.Repository(window).Endpoints.DeleteOnSubmit(billing);
+                TestRepository.Repository(window).SubmitChanges();
+                EndpointsTests.Click(list, "dataGridViewBindings", "BillingBinding");
+                Assert.Single(Dialogs.Answer("Yes", () => window.Delete(node)));
+                Assert.Equal(new[] { "OrdersBinding" }, EndpointsTests.Names(list, "dataGridViewBindings"));
                 Assert.Equal(new[] { "OrdersBinding" }, TestRepository.Repository(window).Bindings.Select(b => b.name));
             }
         }

@@ -339,6 +339,7 @@ namespace LocalRepositoryConsole.UserControls
         public bool DeleteSelectedBinding()
         {
             bool retValue = false;
+            Binding binding = null;
             try
             {
                 this.Cursor = Cursors.WaitCursor;
@@ -349,7 +350,7 @@ namespace LocalRepositoryConsole.UserControls
                     using (var txScope = new TransactionScope())
                     {
                         Guid id = new Guid((string)dataGridViewBindings.SelectedRows[0].Cells["ColumnId"].Value);
-                        var binding = dataContext.Bindings.FirstOrDefault(e => e.id == id);
+                        binding = dataContext.Bindings.FirstOrDefault(e => e.id == id);
                         if (binding == null)
                             throw new Exception("Internal error: the requested binding doesn't exist in the repository");
                         dataContext.Bindings.DeleteOnSubmit(binding);
@@ -363,6 +364,9 @@ namespace LocalRepositoryConsole.UserControls
             }
             catch (Exception ex)
             {
+                // A refused delete is taken back, so that the shared data context does not send it again.
+                if (binding != null)
+                    ((LocalRepositorySnapIn)this.view.SnapIn).Repository.Bindings.InsertOnSubmit(binding);
                 // The inner exception's message is preferred because it usually carries the
                 // database cause.
                 System.Windows.Forms.MessageBox.Show(ex.InnerException == null ? ex.Message : ex.InnerException.Message, "Deleting resource", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
