@@ -12,6 +12,7 @@ using System.Xml.Linq;
 using System.Xml.Schema;
 using LocalRepositoryConsole.ContractModel;
 using Microsoft.ManagementConsole.StandIn;
+using Mono.Data.Sqlite;
 using Xunit;
 
 namespace LocalRepositoryConsole.Tests
@@ -91,17 +92,61 @@ namespace LocalRepositoryConsole.Tests
             }
         }
 
+        [Fact]
+        public void OperationsImportedFromTheExampleHostsMetadataAddressReachTheFile()
+        {
+            // The example host serves IOrders as the WSDL 'Orders' of the repository file in its folder.
+            string folder = Path.Combine(Path.GetTempPath(), "LocalRepository-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            File.Move(TestRepository.NewFile(), Path.Combine(folder, "LocalRepository.sdf"));
+            Sql(Path.Combine(folder, "LocalRepository.sdf"), "INSERT INTO Wsdl (id, name, topic, version, createdDT, metadata) VALUES (@p0, 'Orders', 'test', '1.0', datetime('now'), @p1)",
+                Guid.NewGuid().ToString(), Metadata().Root.ToString());
+            string file;
+            using (new LocalRepository.Tests.HostProcess("ExampleHost.exe", folder, "Listening on"))
+            using (ConsoleWindow window = TestRepository.Open(out file))
+            {
+                Assert.Empty(Import(window, "http://localhost:8090/repository/mex?Orders", "GetOrder"));
+                Assert.Empty(Import(window, WriteWsdl(), "PlaceOrder"));
+                Assert.Equal("GetOrder PlaceOrder", Sql(file, "SELECT group_concat(name, ' ') FROM (SELECT name FROM Operations ORDER BY name)"));
+            }
+        }
+
         /// <summary>
-        /// A WSDL file of IOrders exported by WsdlExporter, its schemas added to wsdl:types beside the
-        /// exporter's Imports schema, which reaches them through xsd:import.
+        /// Runs the SQL on a connection of its own to the file; the first value of its result.
         /// </summary>
-        internal static string WriteWsdl()
+        static object Sql(string file, string sql, params object[] values)
+        {
+            using (var connection = new SqliteConnection("Data Source=" + file))
+            using (var command = connection.CreateCommand())
+            {
+                connection.Open();
+                command.CommandText = sql;
+                for (int i = 0; i < values.Length; i++)
+                    command.Parameters.AddWithValue("@p" + i, values[i]);
+                return command.ExecuteScalar();
+            }
+        }
+
+        /// <summary>
+        /// The metadata of IOrders written by WsdlExporter.
+        /// </summary>
+        static XDocument Metadata()
         {
             WsdlExporter exporter = new WsdlExporter();
             exporter.ExportContract(ContractDescription.GetContract(typeof(IOrders)));
             XDocument metadata = new XDocument();
             using (XmlWriter writer = metadata.CreateWriter())
                 exporter.GetGeneratedMetadata().WriteTo(writer);
+            return metadata;
+        }
+
+        /// <summary>
+        /// A WSDL file of IOrders exported by WsdlExporter, its schemas added to wsdl:types beside the
+        /// exporter's Imports schema, which reaches them through xsd:import.
+        /// </summary>
+        internal static string WriteWsdl()
+        {
+            XDocument metadata = Metadata();
             XNamespace wsdl = "http://schemas.xmlsoap.org/wsdl/";
             XElement definitions = metadata.Descendants(wsdl + "definitions").Single();
             definitions.Element(wsdl + "types").Add(metadata.Descendants(XNamespace.Get(XmlSchema.Namespace) + "schema").Where(s => s.Parent.Name.LocalName == "MetadataSection").ToList());

@@ -8,8 +8,6 @@ using Microsoft.ManagementConsole;
 using Microsoft.ManagementConsole.StandIn;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace LocalRepositoryConsole.Tests
 {
     /// <summary>

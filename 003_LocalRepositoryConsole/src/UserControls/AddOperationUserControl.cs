@@ -65,7 +65,19 @@ namespace LocalRepositoryConsole.UserControls
         private static MetadataSet ReadMetadata(string source)
         {
             if (!File.Exists(source))
-                return new MetadataExchangeClient(new Uri(source), MetadataExchangeClientMode.MetadataExchange).GetMetadata();
+            {
+                // Under Mono GetMetadata leaves a transaction of its own as the ambient one; the
+                // caller's comes back, so that later TransactionScopes commit.
+                Transaction ambient = Transaction.Current;
+                try
+                {
+                    return new MetadataExchangeClient(new Uri(source), MetadataExchangeClientMode.MetadataExchange).GetMetadata();
+                }
+                finally
+                {
+                    Transaction.Current = ambient;
+                }
+            }
 
             using (XmlReader reader = XmlReader.Create(source))
             {
