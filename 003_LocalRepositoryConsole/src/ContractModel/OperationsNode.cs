@@ -52,6 +52,9 @@ namespace LocalRepositoryConsole.ContractModel
             {
                 // Resets the actions pane and verbs so no actions carry over to another node.
                 this.ActionsPaneItems.Clear();
+                // The node's views are destroyed with it, so their handlers are dropped too.
+                this.RaiseEventOnRefresh = this.RaiseEventOnDelete = this.RaiseEventOnCompile = null;
+                this.RaiseEventOperationSelect = null;
                 this.EnabledStandardVerbs = StandardVerbs.Delete;
             });
         }

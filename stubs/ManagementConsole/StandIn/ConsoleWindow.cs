@@ -191,11 +191,14 @@ namespace Microsoft.ManagementConsole.StandIn
         {
             if (this.currentView == null)
                 return;
-            Control control = this.currentView.Control;
+            FormView view = this.currentView;
+            Control control = view.Control;
             this.currentView = null;
             this.currentDescription = null;
             this.resultPane.Controls.Remove(control);
             control.Dispose();
+            // As in MMC, destroying a node's view deactivates the node's actions.
+            view.ScopeNode.Deactivate();
         }
 
         /// <summary>Shows the view tabs and the actions of the selected node.</summary>
