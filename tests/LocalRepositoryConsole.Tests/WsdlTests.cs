@@ -20,7 +20,7 @@ namespace LocalRepositoryConsole.Tests
             string file;
             using (ConsoleWindow window = TestRepository.Open(out file))
             {
-                Seed(window, "Orders");
+                Endpoint orders = Seed(window, "Orders");
                 Endpoint billing = Seed(window, "Billing");
                 WsdlNode node = TestRepository.Node<WsdlNode>(window);
                 Control view = window.ShowView(node).Control;
@@ -30,12 +30,14 @@ namespace LocalRepositoryConsole.Tests
                 Assert.Equal(billing.Wsdl.metadata.ToString(), XElement.Parse(Editor(view).GetCurrentXmlDocument).ToString());
                 Assert.Equal("http://localhost:8090/repository/mex?Billing", view.Controls.Find("textBoxArguments", true)[0].Text);
 
-                // The user edits the root element's text in the editor.
+                // After a Refresh the editor shows the first row; the user edits the root element's text there.
+                window.Refresh(node);
                 TextBox text = Editor(view).XmlTreeView.Controls.OfType<TextBox>().Single();
-                text.Text = text.Text.Replace("BillingPort", "BillingPort2");
+                text.Text = text.Text.Replace("OrdersPort", "OrdersPort2");
                 window.RunAction(node, "Update Wsdl");
-                TestRepository.Repository(window).Refresh(RefreshMode.OverwriteCurrentValues, billing.Wsdl);
-                Assert.Contains("BillingPort2", billing.Wsdl.metadata.ToString());
+                TestRepository.Repository(window).Refresh(RefreshMode.OverwriteCurrentValues, orders.Wsdl, billing.Wsdl);
+                Assert.Contains("OrdersPort2", orders.Wsdl.metadata.ToString());
+                Assert.DoesNotContain("OrdersPort", billing.Wsdl.metadata.ToString());
             }
         }
 

@@ -184,6 +184,9 @@ namespace LocalRepositoryConsole.UserControls
 
                         node.EnabledStandardVerbs = StandardVerbs.Refresh;
                         };                
+
+                // The contract shown by LoadContracts becomes the node's selection.
+                this.OnContractClickUpdate();
                 }
             }
 

@@ -32,7 +32,6 @@ namespace LocalRepositoryConsole.UserControls
         {
             base.Initialize(view);
             this.view = view;
-            LoadEndpoints();
 
             // create actions
             itemModifyAddress = new Microsoft.ManagementConsole.Action("Modify Address", "Modify address for selected endpoint (included wsdl)", 0,
@@ -107,6 +106,8 @@ namespace LocalRepositoryConsole.UserControls
                         node.EnabledStandardVerbs = StandardVerbs.Delete;
                     };
             }
+            // Filled once the handlers are attached, so the node learns the endpoint shown.
+            LoadEndpoints();
         }
 
         protected override void OnEndpointsClick()

@@ -31,9 +31,6 @@ namespace LocalRepositoryConsole.UserControls
 		{
 			this.view = view;
 			base.Initialize(view);
-			// The grid is filled before the node handlers are attached, so a load here that finds
-			// no entries raises RaiseEventNoWsdl with no listener yet.
-			LoadWsdl();
 			if (((View)view).ScopeNode is WsdlNode)
 			{
 				ContractModel.WsdlNode node = ((View)view).ScopeNode as ContractModel.WsdlNode;
@@ -70,6 +67,7 @@ namespace LocalRepositoryConsole.UserControls
 						node.ViewDescriptions.Remove(formViewDescription);
 						formViewDescription = null;
 					}
+					node.FireSelectWsdl(source, new SelectEventArgs() { IsSelected = false, Id = string.Empty });
 					this.ClearWsdl();
 					// With no entries left only Refresh stays enabled; Delete returns on the next
 					// row click.
@@ -81,6 +79,9 @@ namespace LocalRepositoryConsole.UserControls
 					if (updateAction != null && node.ActionsPaneItems.Contains(updateAction)) node.ActionsPaneItems.Remove(updateAction); 
 				};
 			}
+			// The grid is filled after the node handlers are attached, so the node learns the
+			// WSDL shown, or that there is none.
+			LoadWsdl();
 		}
 		protected override void OnWsdlClick()
 		{

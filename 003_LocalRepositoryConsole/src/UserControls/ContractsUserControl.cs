@@ -230,12 +230,14 @@ namespace LocalRepositoryConsole.UserControls
         }
 
         /// <summary>
-        /// Tells the listeners the current selection again: the selected contract, or none.
+        /// Tells the listeners the current selection again, as a click on it would: the selected
+        /// contract, or none.
         /// </summary>
         public virtual void OnContractClickUpdate()
         {
             if (dataGridViewContracts.SelectedRows.Count == 1)
             {
+                OnContractClick();
                 if (RaiseEventContractSelect != null)
                     RaiseEventContractSelect(this, SelectArgs(dataGridViewContracts.SelectedRows[0]));
             }
@@ -266,6 +268,8 @@ namespace LocalRepositoryConsole.UserControls
                 if (dataGridViewContracts.Rows.Count > 0)
                 {
                     dataGridViewContracts.Sort(dataGridViewContracts.Columns["ColumnName"], ListSortDirection.Ascending);
+                    // Mono's grid keeps its first-added row selected: only the first row shown stays so.
+                    dataGridViewContracts.ClearSelection();
                     dataGridViewContracts.Rows[0].Selected = true;
                     selectedId = (string)dataGridViewContracts.Rows[0].Cells["ColumnId"].Value;
                 }

@@ -189,11 +189,15 @@ namespace LocalRepositoryConsole.UserControls
             var info = dataGridViewEndpoints.HitTest(e.X, e.Y);
             // Clicks on headers or empty grid space give a negative row index and are ignored.
             if (info.RowIndex < 0) return;
+            SelectEndpoint(dataGridViewEndpoints.SelectedRows[0]);
+        }
+
+        private void SelectEndpoint(DataGridViewRow row)
+        {
             OnEndpointsClick();
             if (RaiseEventEndpointSelect != null)
             {
-                DataGridViewRow row = dataGridViewEndpoints.SelectedRows[0];
-                RaiseEventEndpointSelect(sender, new SelectEventArgs()
+                RaiseEventEndpointSelect(dataGridViewEndpoints, new SelectEventArgs()
                 {
                     IsSelected = true,
                     Id = (string)row.Cells["ColumnId"].Value,
@@ -234,6 +238,9 @@ namespace LocalRepositoryConsole.UserControls
                 }
                 if (dataGridViewEndpoints.Rows.Count == 0 && RaiseEventNoEndpoint != null)
                     RaiseEventNoEndpoint(this, new EventArgs());
+                // The row shown becomes the selection, as a click on it would make it.
+                else if (dataGridViewEndpoints.Rows.Count > 0)
+                    SelectEndpoint(dataGridViewEndpoints.Rows[0]);
             }
             catch (Exception ex)
             {

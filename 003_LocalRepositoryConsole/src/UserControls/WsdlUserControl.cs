@@ -184,6 +184,11 @@ namespace LocalRepositoryConsole.UserControls
 					// selection after a refill.
 					string strWsdlId = (string)dataGridViewWsdl.Rows[0].Cells["ColumnId"].Value;
 					LoadWsdl(new Guid(strWsdlId));
+					// The row shown becomes the selection, as a click on it would make it.
+					selectedRow = 0;
+					OnWsdlClick();
+					if (RaiseEventWsdlSelect != null)
+						RaiseEventWsdlSelect(dataGridViewWsdl, new SelectEventArgs { IsSelected = false, Id = strWsdlId, Name = (string)dataGridViewWsdl.Rows[0].Cells["ColumnName"].Value });
 				}
 				else
 				{
