@@ -7,6 +7,7 @@ using System.Xml.Linq;
 using ESBconsole.UserControls;
 using LocalRepositoryConsole.ContractModel;
 using LocalRepositoryConsole.UserControls;
+using Microsoft.ManagementConsole;
 using Microsoft.ManagementConsole.StandIn;
 using Xunit;
 
@@ -42,6 +43,11 @@ namespace LocalRepositoryConsole.Tests
                                form => Controls(form).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = target);
                 Assert.Equal(config.ToString(), XElement.Load(target).ToString());
                 File.Delete(target);
+
+                // Each time the list opens again, the node still holds one "Export Endpoint" view.
+                window.ShowView(node);
+                window.ShowView(node);
+                Assert.Single(node.ViewDescriptions, d => d.DisplayName == "Export Endpoint");
             }
         }
 

@@ -28,6 +28,20 @@ namespace LocalRepositoryConsole.UserControls
         private FormViewDescription formViewDescription = null;
         private ActionsPaneItem itemModifyAddress = null;
 
+        /// <summary>
+        /// Takes the "Export Endpoint" view this control added off the node, as a new control
+        /// adds its own when the list opens again.
+        /// </summary>
+        protected override void DestroyHandle()
+        {
+            if (formViewDescription != null)
+            {
+                view.ScopeNode.ViewDescriptions.Remove(formViewDescription);
+                formViewDescription = null;
+            }
+            base.DestroyHandle();
+        }
+
         public override void Initialize(FormView view)
         {
             base.Initialize(view);
