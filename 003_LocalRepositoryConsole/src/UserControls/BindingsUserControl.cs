@@ -230,22 +230,12 @@ namespace LocalRepositoryConsole.UserControls
             {
                 LocalRepositoryConsole.ContractModel.BindingsNode node = view.ScopeNode as LocalRepositoryConsole.ContractModel.BindingsNode;
                 Microsoft.ManagementConsole.Action itemCompile = new Microsoft.ManagementConsole.Action("Compile Binding", "Compile selected binding", 0, "CompileBinding");
-                EventHandler onRefresh = delegate(object source, EventArgs args) { this.ClearBinding(); this.LoadBindings(); };
-                EventHandler onDelete = delegate(object source, EventArgs args) { if (this.DeleteSelectedBinding()) this.LoadBindings(); };
-                EventHandler onCompile = delegate(object source, EventArgs args) { this.CompileBinding(this.SelectedBinding); };
                 this.LoadBindings();
-                node.RaiseEventOnRefresh += onRefresh;
-                node.RaiseEventOnDelete += onDelete;
-                node.RaiseEventOnCompile += onCompile;
+                // The node drops these handlers and the action when this view is destroyed.
+                node.RaiseEventOnRefresh += delegate(object source, EventArgs args) { this.ClearBinding(); this.LoadBindings(); };
+                node.RaiseEventOnDelete += delegate(object source, EventArgs args) { if (this.DeleteSelectedBinding()) this.LoadBindings(); };
+                node.RaiseEventOnCompile += delegate(object source, EventArgs args) { this.CompileBinding(this.SelectedBinding); };
                 this.RaiseEventOperationSelect += delegate(object source, EventArgs args) { if (!node.ActionsPaneItems.Contains(itemCompile)) node.ActionsPaneItems.Add(itemCompile); };
-                // Opening the node's other view destroys this one, which then lets go of the node.
-                this.Disposed += delegate(object source, EventArgs args)
-                {
-                    node.RaiseEventOnRefresh -= onRefresh;
-                    node.RaiseEventOnDelete -= onDelete;
-                    node.RaiseEventOnCompile -= onCompile;
-                    node.ActionsPaneItems.Remove(itemCompile);
-                };
             }
         }
         protected virtual void OnBindingClick()

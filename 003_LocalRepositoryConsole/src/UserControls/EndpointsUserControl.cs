@@ -236,11 +236,11 @@ namespace LocalRepositoryConsole.UserControls
                         endpoint.tag,
                         endpoint.id.ToString()});
                 }
-                if (dataGridViewEndpoints.Rows.Count == 0 && RaiseEventNoEndpoint != null)
-                    RaiseEventNoEndpoint(this, new EventArgs());
                 // The row shown becomes the selection, as a click on it would make it.
-                else if (dataGridViewEndpoints.Rows.Count > 0)
+                if (dataGridViewEndpoints.Rows.Count > 0)
                     SelectEndpoint(dataGridViewEndpoints.Rows[0]);
+                else if (RaiseEventNoEndpoint != null)
+                    RaiseEventNoEndpoint(this, new EventArgs());
             }
             catch (Exception ex)
             {

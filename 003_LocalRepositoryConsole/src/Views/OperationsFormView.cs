@@ -1,35 +1,10 @@
-using Microsoft.ManagementConsole;
-
 namespace LocalRepositoryConsole.Views
 {
     /// <summary>
-    /// MMC form view of the operations scope node; the hosted control does the work. The
-    /// parameterless constructor is required, and the view stores itself in ScopeNode.Tag while
-    /// initializing.
+    /// MMC form view of the operations scope node; the hosted control does the work. It is a
+    /// ContractsFormView under the name the operations views ask for.
     /// </summary>
-    public class OperationsFormView : FormView
+    public class OperationsFormView : ContractsFormView
     {
-        /// <summary>
-        /// Parameterless constructor - required.
-        /// </summary>
-        public OperationsFormView()
-            : base()
-        {
-        }
-
-        /// <summary>
-        /// This method is called when the view is created.
-        /// </summary>
-        /// <param name="status">
-        /// Passed through to the base OnInitialize.
-        /// </param>
-        protected override void OnInitialize(AsyncStatus status)
-        {
-            base.OnInitialize(status);
-
-            // To control when this form view is closed, we store a ref
-            // to ourself in the owner scopenode.
-            ScopeNode.Tag = this;
-        }
     }
 }
