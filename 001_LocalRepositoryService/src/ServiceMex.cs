@@ -20,15 +20,15 @@ namespace LocalRepositoryService
         {
             XmlDocument doc = new XmlDocument();
             string path = message.Headers.To.AbsolutePath; //the service URI
-            // The whole query without its '?' is the name, so "?Orders" looks up the row named
-            // "Orders".
-            var obj = new { name = message.Headers.To.Query.Trim(new char[] { '?' }) }; //query string, the name of the Wsdl
+            // The whole query without its '?', unescaped, is the name, so "?Orders" looks up the row
+            // named "Orders".
+            var obj = new { name = Uri.UnescapeDataString(message.Headers.To.Query.Trim(new char[] { '?' })) }; //query string, the name of the Wsdl
             string fragment = message.Headers.To.Fragment.Trim(new char[] { '#' }); //fragment, not used
 
             #region SERVICE RECOGNITION Wsdl/?name=
-            // The path is compared exactly and case-sensitively; any other path or an empty name
-            // throws NotImplementedException.
-            if (path == "/repository/mex" && !string.IsNullOrEmpty(obj.name))
+            // The path is compared with case ignored, as the address filter does; any other path or
+            // an empty name throws NotImplementedException.
+            if (path.ToLower() == "/repository/mex" && !string.IsNullOrEmpty(obj.name))
             {
                 string wsdl = string.Empty;
                 using (var db = new RepositoryDataContext())

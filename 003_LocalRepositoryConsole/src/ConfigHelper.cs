@@ -105,6 +105,8 @@ namespace LocalRepositoryConsole
 
             foreach (IBindingConfigurationElement bindingConfiguration in configuredBinding.ConfiguredBindings)
             {
+                // Only the configured binding of the requested name is built.
+                if (bindingConfiguration.Name != bindingConfigurationName) continue;
                 if (configuredBinding.BindingType == typeof(CustomBinding))
                 {
                     // CreateBindingElement is not public on the extension element, hence the

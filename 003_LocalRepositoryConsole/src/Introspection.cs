@@ -219,8 +219,12 @@ namespace LocalRepositoryConsole
         public void ReadXml(XmlReader reader)
         {
             // Throws unless the reader is positioned on a Headers start element with no namespace,
-            // matching the XmlRoot declared on this class.
+            // matching the XmlRoot declared on this class. An empty Headers element holds no header.
+            reader.MoveToContent();
+            bool isEmpty = reader.IsEmptyElement;
             reader.ReadStartElement("Headers");
+            if (isEmpty)
+                return;
 
             // Deserializing each header.
             while (reader.NodeType != XmlNodeType.EndElement)

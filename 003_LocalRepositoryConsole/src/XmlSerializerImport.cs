@@ -78,7 +78,8 @@ namespace LocalRepositoryConsole
                 foreach (XmlSchema schema in schemas)
                 {
                     string clrNamespace = CreateClrNamespace(schema.TargetNamespace, string.Empty);
-                    namespaces.Add(schema.TargetNamespace, clrNamespace);
+                    // Set keeps one value for a namespace that several schemas share.
+                    namespaces.Set(schema.TargetNamespace, clrNamespace);
 
                     CodeNamespace codeNamespace = new CodeNamespace(clrNamespace);
                     ccu.Namespaces.Add(codeNamespace);

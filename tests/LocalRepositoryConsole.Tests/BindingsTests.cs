@@ -53,7 +53,13 @@ namespace LocalRepositoryConsole.Tests
 
                 EndpointsTests.Click(list, "dataGridViewBindings", "OrdersBinding");
                 Assert.Equal("OrdersBinding", (string)XElement.Parse(EndpointsTests.Editor(list).GetCurrentXmlDocument).Element("binding").Attribute("name"));
-                Assert.Empty(Dialogs.Answer("Abort", () => window.RunAction(node, "Compile Binding")));
+                Assert.Empty(Dialogs.Answer("OK", () => window.RunAction(node, "Compile Binding")));
+
+                // After a Refresh, a click on the row clicked before shows its body.
+                EndpointsTests.Click(list, "dataGridViewBindings", "BillingBinding");
+                window.Refresh(node);
+                EndpointsTests.Click(list, "dataGridViewBindings", "BillingBinding");
+                Assert.Equal("BillingBinding", (string)XElement.Parse(EndpointsTests.Editor(list).GetCurrentXmlDocument).Element("binding").Attribute("name"));
 
                 // The Orders endpoint still uses its binding: the repository refuses the delete.
                 EndpointsTests.Click(list, "dataGridViewBindings", "OrdersBinding");

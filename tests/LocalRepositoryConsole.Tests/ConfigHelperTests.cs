@@ -17,6 +17,10 @@ namespace LocalRepositoryConsole.Tests
             Assert.Equal(TimeSpan.FromMinutes(3), basic.SendTimeout);
             Assert.Equal("urn:bindings", basic.Namespace);
 
+            var second = (BasicHttpBinding)ConfigHelper.CreateBinding("b2", null,
+                "<basicHttpBinding><binding name=\"b1\" maxReceivedMessageSize=\"1234\"/><binding name=\"b2\" maxReceivedMessageSize=\"5678\"/></basicHttpBinding>");
+            Assert.Equal(5678, second.MaxReceivedMessageSize);
+
             var custom = (CustomBinding)ConfigHelper.CreateBinding("c1", null,
                 "<customBinding><binding name=\"c1\"><textMessageEncoding messageVersion=\"Soap12WSAddressing10\"/><httpTransport/></binding></customBinding>");
             Assert.Equal(new[] { typeof(TextMessageEncodingBindingElement), typeof(HttpTransportBindingElement) }, custom.Elements.Select(e => e.GetType()));

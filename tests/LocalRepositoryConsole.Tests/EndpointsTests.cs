@@ -69,6 +69,11 @@ namespace LocalRepositoryConsole.Tests
                              Dialogs.Answer("Yes", () => { window.Delete(node); window.Refresh(node); }));
                 Assert.Equal(new[] { "Orders" }, Names(list, "dataGridViewEndpoints"));
                 Assert.Equal(new[] { "Orders" }, TestRepository.Repository(window).Endpoints.Select(e => e.name));
+
+                // With the last endpoint deleted, Refresh stays enabled and Delete does not.
+                Click(list, "dataGridViewEndpoints", "Orders");
+                Dialogs.Answer("Yes", () => window.Delete(node));
+                Assert.Equal(StandardVerbs.Refresh, node.EnabledStandardVerbs);
             }
         }
 

@@ -25,6 +25,11 @@ namespace LocalRepositoryConsole.Tests
                 MessagesNode node = TestRepository.Node<MessagesNode>(window);
                 var list = (MessagesUserControl)window.ShowView(node).Control;
                 Assert.Equal(new[] { "Input", "Output" }, EndpointsTests.Column(list, "dataGridViewMessages", "ColumnDirection"));
+                // After a Refresh, a click on the row clicked before shows its details.
+                EndpointsTests.Click(list, "dataGridViewMessages", "GetOrderResponse");
+                window.Refresh(node);
+                EndpointsTests.Click(list, "dataGridViewMessages", "GetOrderResponse");
+                Assert.Equal("GetOrderResponse", list.Controls.Find("panelMessage", true)[0].Controls.Find("textBoxName", true)[0].Text);
                 list.LoadOutputMessages();
                 Assert.Equal(new[] { "GetOrderResponse" }, EndpointsTests.Names(list, "dataGridViewMessages"));
                 list.LoadInputMessages();
@@ -49,6 +54,7 @@ namespace LocalRepositoryConsole.Tests
             using (ConsoleWindow window = TestRepository.Open(out file))
             {
                 Seed(window);
+                Guid id = TestRepository.Repository(window).Messages.Single(m => m.name == "GetOrderResponse").id;
                 Control list = window.ShowView(TestRepository.Node<MessagesNode>(window)).Control;
                 EndpointsTests.Click(list, "dataGridViewMessages", "GetOrderResponse");
                 Mouse(list, "dataGridViewMessages", "GetOrderResponse", "OnMouseDoubleClick");
@@ -62,8 +68,10 @@ namespace LocalRepositoryConsole.Tests
                 Assert.Empty(Dialogs.Answer("Abort", () => BindingsTests.Press(panel, "buttonCompile")));
                 Assert.Empty(Dialogs.Answer("OK", () => BindingsTests.Press(panel, "buttonFinish")));
 
+                // The edit is saved into the message itself.
                 Message saved = TestRepository.Repository(window).Messages.Single(m => m.name == "GetOrderReply");
-                Assert.Equal(new object[] { "GetOrderResponse", true, "1.0.0.0" }, new object[] { saved.schemaType, saved.direction, saved.version });
+                Assert.Equal(new object[] { id, "urn:GetOrderResponse", "GetOrderResponse", true, "1.0.0.0" }, new object[] { saved.id, saved.action, saved.schemaType, saved.direction, saved.version });
+                Assert.Equal(2, TestRepository.Repository(window).Messages.Count());
                 Assert.Equal("GetOrder", (string)saved.headers.Element("Header").Attribute("Name"));
             }
         }

@@ -51,6 +51,7 @@ namespace LocalRepositoryConsole.Tests
                 Message input = repository.Messages.Single(m => m.id == operation.inputMessageId);
                 Message output = repository.Messages.Single(m => m.id == operation.outputMessageId);
                 Assert.Equal(new[] { "GetOrder", "GetOrderResponse" }, new[] { input.schemaType, output.schemaType });
+                Assert.Equal("http://example.org/orders", input.Schema.@namespace);
                 Assert.Contains("http://example.org/orders", repository.Schemas.Select(s => s.@namespace));
                 Contract contract = repository.Contracts.Single();
                 Assert.Equal(new[] { "IOrders", "http://example.org/orders" }, new[] { contract.name, contract.@namespace });
@@ -78,6 +79,20 @@ namespace LocalRepositoryConsole.Tests
 
                 Assert.Empty(Dialogs.Answer("Abort", () => window.RunAction(node, "Compile Operation")));
 
+                // After a Refresh or a sort, a click on the row index clicked before shows the messages of its row.
+                window.Refresh(node);
+                Click(list, "dataGridViewOperations", "PlaceOrder", "ColumnName");
+                Assert.Equal("PlaceOrder", Find<TextBox>(Find<Control>(list, "messageUserControlInput"), "textBoxName").Text);
+                Find<DataGridView>(list, "dataGridViewOperations").Sort(Find<DataGridView>(list, "dataGridViewOperations").Columns["ColumnName"], System.ComponentModel.ListSortDirection.Descending);
+                Click(list, "dataGridViewOperations", "GetOrder", "ColumnName");
+                Assert.Equal("GetOrder", Find<TextBox>(Find<Control>(list, "messageUserControlInput"), "textBoxName").Text);
+                Click(list, "dataGridViewOperations", "PlaceOrder", "ColumnName");
+
+                // A double-click on the message tabs gives the messages the most room.
+                typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Find<TabControl>(list, "tabControlMessages"), new object[] { EventArgs.Empty });
+                SplitContainer split = Find<SplitContainer>(list, "splitContainer1");
+                Assert.Equal(split.Panel1MinSize, split.SplitterDistance);
+
                 Control update = window.ShowView(node, "Update Operation").Control;
                 Assert.Equal("PlaceOrder", Find<TextBox>(update, "textBoxName").Text);
                 Find<TextBox>(update, "textBoxVersion").Text = "2.0";
@@ -89,6 +104,23 @@ namespace LocalRepositoryConsole.Tests
                 Operation saved = TestRepository.Repository(window).Operations.Single(o => o.name == "PlaceOrder");
                 Assert.Equal(new object[] { "2.0", true, (byte)1, "places an order", true },
                              new object[] { saved.version, saved.isTerminating, saved.protectionLevel, saved.description, saved.updatedDT.HasValue });
+            }
+        }
+
+        [Fact]
+        public void DeletingTheLastOperationLeavesOnlyRefreshEnabled()
+        {
+            string file;
+            using (ConsoleWindow window = TestRepository.Open(out file))
+            {
+                MessagesTests.Seed(window);
+                OperationsNode node = TestRepository.Node<OperationsNode>(window);
+                Control list = window.ShowView(node).Control;
+                Click(list, "dataGridViewOperations", "GetOrder", "ColumnName");
+                // The second Delete finds no operation left to delete.
+                Dialogs.Answer("Yes", () => { window.Delete(node); window.Delete(node); });
+                Assert.Empty(TestRepository.Repository(window).Operations);
+                Assert.Equal(Microsoft.ManagementConsole.StandardVerbs.Refresh, node.EnabledStandardVerbs);
             }
         }
 
@@ -142,7 +174,8 @@ namespace LocalRepositoryConsole.Tests
 
         /// <summary>
         /// A WSDL file of IOrders exported by WsdlExporter, its schemas added to wsdl:types beside the
-        /// exporter's Imports schema, which reaches them through xsd:import.
+        /// exporter's Imports schema, which reaches them through xsd:import, and last a schema
+        /// without target namespace that includes another.
         /// </summary>
         internal static string WriteWsdl()
         {
@@ -150,6 +183,10 @@ namespace LocalRepositoryConsole.Tests
             XNamespace wsdl = "http://schemas.xmlsoap.org/wsdl/";
             XElement definitions = metadata.Descendants(wsdl + "definitions").Single();
             definitions.Element(wsdl + "types").Add(metadata.Descendants(XNamespace.Get(XmlSchema.Namespace) + "schema").Where(s => s.Parent.Name.LocalName == "MetadataSection").ToList());
+            string schema = "<xs:schema xmlns:xs=\"http://www.w3.org/2001/XMLSchema\">{0}<xs:element name=\"{1}\" type=\"xs:string\" /></xs:schema>";
+            string common = Path.Combine(Path.GetTempPath(), "Common-" + Guid.NewGuid().ToString("N") + ".xsd");
+            File.WriteAllText(common, string.Format(schema, "", "Remark"));
+            definitions.Element(wsdl + "types").Add(XElement.Parse(string.Format(schema, "<xs:include schemaLocation=\"" + new Uri(common) + "\" />", "Note")));
             string file = Path.Combine(Path.GetTempPath(), "Orders-" + Guid.NewGuid().ToString("N") + ".wsdl");
             definitions.Save(file);
             return file;

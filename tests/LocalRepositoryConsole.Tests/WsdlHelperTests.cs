@@ -76,6 +76,20 @@ namespace LocalRepositoryConsole.Tests
         }
 
         [Fact]
+        public void SchemasSharingATargetNamespaceMapToOneClrNamespace()
+        {
+            var set = new XmlSchemaSet();
+            foreach (string name in new[] { "A", "B" })
+                set.Add(XmlSchema.Read(new System.IO.StringReader("<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema' targetNamespace='urn:shared'><xs:element name='" + name + "' type='xs:string'/></xs:schema>"), null));
+            var import = new XmlSerializerImport();
+            import.Import(set);
+
+            System.CodeDom.CodeCompileUnit unit = import.CodeCompileUnit;
+            var attribute = unit.AssemblyCustomAttributes.Cast<System.CodeDom.CodeAttributeDeclaration>().Single();
+            Assert.Equal(unit.Namespaces[0].Name, ((System.CodeDom.CodePrimitiveExpression)attribute.Arguments[1].Value).Value);
+        }
+
+        [Fact]
         public void SchemaWithAnUndeclaredTypeThrows()
         {
             string xml = "<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema' xmlns:t='urn:bad' targetNamespace='urn:bad'><xs:element name='A' type='t:Missing'/></xs:schema>";
@@ -93,6 +107,7 @@ namespace LocalRepositoryConsole.Tests
             Assert.Equal(new[] { "Ticket", "Order" }, loaded.Select(h => h.Name));
             Assert.All(loaded, h => Assert.True(h.MustUnderstand && h.Namespace == "urn:orders" && h.ProtectionLevel == System.Net.Security.ProtectionLevel.Sign));
             Assert.Empty(WsdlHelper.LoadXmlHeaders(null));
+            Assert.Empty(WsdlHelper.LoadXmlHeaders("<Headers />"));
         }
     }
 }

@@ -30,9 +30,9 @@ namespace LocalRepositoryConsole.UserControls
             {
             if (view != null)
                 {
-                // The cast result is not null-checked. This relies on a view that has been
-                // initialized here always belonging to a ContractsNode.
-                LocalRepositoryConsole.ContractModel.ContractsNode contractsNode = view.ScopeNode as LocalRepositoryConsole.ContractModel.ContractsNode;
+                // Any scope node holds the actions and views; on a node other than a ContractsNode
+                // nothing was added, so nothing is removed.
+                ScopeNode contractsNode = view.ScopeNode;
 
                 if (contractsNode.ActionsPaneItems.Contains(itemCompile))
                     contractsNode.ActionsPaneItems.Remove(itemCompile);

@@ -102,8 +102,8 @@ namespace LocalRepositoryConsole.UserControls
                     };
 
                 // With no endpoints, the export view is dropped and the node is told nothing is
-                // selected (empty id). Assigning Delete replaces all enabled verbs, so Refresh
-                // stays off until OnEndpointsClick ORs it back in.
+                // selected (empty id). Only Refresh stays enabled, until OnEndpointsClick ORs
+                // Delete back in.
                 RaiseEventNoEndpoint +=
                     delegate(object source, EventArgs args)
                     {
@@ -117,7 +117,7 @@ namespace LocalRepositoryConsole.UserControls
 
                         ClearEndpoints();
 
-                        node.EnabledStandardVerbs = StandardVerbs.Delete;
+                        node.EnabledStandardVerbs = StandardVerbs.Refresh;
                     };
             }
             // Filled once the handlers are attached, so the node learns the endpoint shown.
@@ -126,8 +126,8 @@ namespace LocalRepositoryConsole.UserControls
 
         protected override void OnEndpointsClick()
         {
-            // The OR keeps the verbs already enabled and adds Refresh.
-            view.ScopeNode.EnabledStandardVerbs |= StandardVerbs.Refresh;
+            // The OR keeps the verbs already enabled and adds Refresh and Delete.
+            view.ScopeNode.EnabledStandardVerbs |= StandardVerbs.Refresh | StandardVerbs.Delete;
 
             base.OnEndpointsClick();
         }

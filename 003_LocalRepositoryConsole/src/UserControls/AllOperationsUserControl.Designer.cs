@@ -28,7 +28,7 @@ namespace LocalRepositoryConsole.UserControls
         {
             if (view != null)
             {
-                OperationsNode node = (view.ScopeNode as OperationsNode);
+                ScopeNode node = view.ScopeNode;
                 if (node.ActionsPaneItems.Contains(itemCompile))
                     node.ActionsPaneItems.Remove(itemCompile);
 
@@ -126,7 +126,7 @@ namespace LocalRepositoryConsole.UserControls
                         if (node.ActionsPaneItems.Contains(itemCompile))
                             node.ActionsPaneItems.Remove(itemCompile);
 
-                        node.EnabledStandardVerbs = StandardVerbs.Delete;
+                        node.EnabledStandardVerbs = StandardVerbs.Refresh;
                     };
 
             }
@@ -140,7 +140,7 @@ namespace LocalRepositoryConsole.UserControls
 
         protected override void OnOperationClick()
         {
-            view.ScopeNode.EnabledStandardVerbs |= StandardVerbs.Refresh;
+            view.ScopeNode.EnabledStandardVerbs |= StandardVerbs.Refresh | StandardVerbs.Delete;
 
             base.OnOperationClick();
         }

@@ -129,6 +129,8 @@ namespace LocalRepositoryConsole.UserControls
             this.dataGridViewBindings.Size = new System.Drawing.Size(887, 188);
             this.dataGridViewBindings.TabIndex = 0;
             this.dataGridViewBindings.MouseClick += new System.Windows.Forms.MouseEventHandler(this.dataGridViewBindings_MouseClick);
+            // A sort moves the rows, so the next click loads its row again.
+            this.dataGridViewBindings.Sorted += delegate(object sender, System.EventArgs e) { this.selectedRow = -1; };
             this.dataGridViewBindings.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.dataGridViewBindings_MouseDoubleClick);
             // 
             // xmlNotepadPanelControl1
@@ -386,7 +388,7 @@ namespace LocalRepositoryConsole.UserControls
             }
             catch (Exception ex)
             {
-                System.Windows.Forms.MessageBox.Show(ex.InnerException == null ? ex.Message : ex.InnerException.Message, "Storing resource", System.Windows.Forms.MessageBoxButtons.AbortRetryIgnore, System.Windows.Forms.MessageBoxIcon.Error);
+                System.Windows.Forms.MessageBox.Show(ex.InnerException == null ? ex.Message : ex.InnerException.Message, "Storing resource", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
             }
             finally
             {
@@ -403,6 +405,8 @@ namespace LocalRepositoryConsole.UserControls
                 if (dataGridViewBindings.Columns.Contains("ColumnSelect")) dataGridViewBindings.Columns["ColumnSelect"].Visible = false;
                 dataGridViewBindings.Tag = null;
                 dataGridViewBindings.Rows.Clear();
+                // Reset with the rows so the first click after a reload always loads its body.
+                this.selectedRow = -1;
                 var bindings = from b in dataContext.Bindings select b;
                 foreach (var b in bindings)
                 {

@@ -536,7 +536,7 @@ namespace LocalRepositoryConsole.UserControls
 
                 comboBoxType.Items.Clear();
 
-                XElement schema = repository.Schemas.FirstOrDefault(s => s.@namespace == ns && s.id == id).schema1;
+                XElement schema = repository.Schemas.FirstOrDefault(s => s.@namespace == ns && s.id == id)?.schema1;
 
 
                 if (schema == null)
@@ -573,9 +573,9 @@ namespace LocalRepositoryConsole.UserControls
                 // it to build the sample body.
                 this.comboBoxType.Tag = s1;
                 // Items are the listed types followed by the empty entry. With two types and the
-                // blank, Count is 3 and index 1 selects the second type. With only the blank,
-                // index 0 selects it.
-                this.comboBoxType.SelectedIndex = this.comboBoxType.Items.Count > 1 ? 1 : 0;
+                // blank, Count is 3 and index 1 selects the second type. With one type or only the
+                // blank, index 0 selects it.
+                this.comboBoxType.SelectedIndex = this.comboBoxType.Items.Count > 2 ? 1 : 0;
 
                 this.textBoxName_TextChanged(sender, e);
                 buttonFinish.Enabled = false;
@@ -1040,8 +1040,8 @@ namespace LocalRepositoryConsole.UserControls
                 // Targetschemas are sub-schema in wsdl Types
                 foreach (XmlSchema s1 in targetSchemas)
                 {
-                    // XmlSchema.Includes = xsd:import collection
-                    foreach (XmlSchemaImport importedSchema in s1.Includes)
+                    // XmlSchema.Includes holds xsd:include, xsd:import and xsd:redefine; the imports are taken here
+                    foreach (XmlSchemaImport importedSchema in s1.Includes.OfType<XmlSchemaImport>())
                     {
                         Schema imported = null;
                         // If schema can be imported with attribute namespace -> save it
@@ -1098,7 +1098,9 @@ namespace LocalRepositoryConsole.UserControls
                 {
                     if (string.IsNullOrEmpty(it.TargetNamespace))
                     {
-                        schema = CreateSchema(repository, schemas, it, "http://tempuri.org/", mp.SourceUrl);
+                        Schema s = CreateSchema(repository, schemas, it, "http://tempuri.org/", mp.SourceUrl);
+                        if (string.IsNullOrEmpty(mp.Schema))
+                            schema = s;
                     }
                     else
                     {
@@ -1153,10 +1155,10 @@ namespace LocalRepositoryConsole.UserControls
         #endregion CreateChema
 
         /// <summary>
-        /// Saves the message built in the panel. It returns true only when the insert and the
-        /// commit both succeed, despite the variable's name. The caller relies on that to remove
-        /// the Generated Types tab. Every error, including a duplicate, ends in a message box and a
-        /// false return.
+        /// Saves the message built in the panel: a message opened in modify mode is updated, any
+        /// other is inserted. It returns true only when the save and the commit both succeed,
+        /// despite the variable's name. The caller relies on that to remove the Generated Types
+        /// tab. Every error, including a duplicate, ends in a message box and a false return.
         /// </summary>
         public bool SaveMessage()
         {
@@ -1180,19 +1182,32 @@ namespace LocalRepositoryConsole.UserControls
                         repository.ProtectionLevels.FirstOrDefault(e => e.name.StartsWith(comboBoxProtectionLevel.Text)).id;
 
                     // A message counts as a duplicate when name, version, schema namespace and
-                    // source URL all match. Unlike the import overload, a duplicate here throws
-                    // instead of being reused.
+                    // source URL all match, unless it is the modified message itself. Unlike the
+                    // import overload, a duplicate here throws instead of being reused.
                     LocalRepositoryConsole.Message message = repository.Messages.FirstOrDefault(
                         e => e.name == textBoxName.Text && e.version == maskedTextBoxVersion.Text
                         && e.Schema.@namespace == ns && e.sourceUrl == sourceUrl);
-                    if (message == null)
+                    if (messageId.HasValue && (message == null || message.id == messageId.Value))
+                    {
+                        // Version, direction and action stay as stored.
+                        message = repository.Messages.First(e => e.id == messageId.Value);
+                        message.name = textBoxName.Text;
+                        message.protectionLevel = protectionLevel;
+                        message.description = (string.IsNullOrEmpty(textBoxDescription.Text) ? "" : textBoxDescription.Text.Substring(0, Math.Min(510, textBoxDescription.Text.Length)));
+                        message.schemaType = comboBoxType.Text;
+                        message.schemaId = schemaId;
+                        message.sourceUrl = sourceUrl;
+                        message.body = string.IsNullOrEmpty(textBoxSchema.Text) ? null : XElement.Parse(textBoxSchema.Text);
+                        message.headers = string.IsNullOrEmpty(this.headersUserControl1.Headers) ? null : XElement.Parse(this.headersUserControl1.Headers);
+                    }
+                    else if (message == null)
                     {
                         message = new LocalRepositoryConsole.Message()
                         {
                             id = Guid.NewGuid(),
                             name = textBoxName.Text,
                             version = maskedTextBoxVersion.Text,
-                            action = string.Empty,
+                            action = textBoxAction.Text,
                             direction = comboBoxDirection.Text == "Input" ? false : true,
                             protectionLevel = protectionLevel,
                             // description length <- 512
@@ -1213,7 +1228,7 @@ namespace LocalRepositoryConsole.UserControls
                         throw new Exception("This message already exist in the repository");
                     }
                     // SubmitChanges runs inside the TransactionScope. Complete is reached only if
-                    // it does not throw, so a failed insert leaves nothing committed.
+                    // it does not throw, so a failed save leaves nothing committed.
                     repository.SubmitChanges();
                     transactionScope.Complete();
                 }

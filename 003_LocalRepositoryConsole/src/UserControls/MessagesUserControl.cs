@@ -93,7 +93,7 @@ namespace LocalRepositoryConsole.UserControls
         {
             get
             {
-                if (this.dataGridViewMessages.Rows.Count > 1)
+                if (this.dataGridViewMessages.Rows.Count > 0)
                     return (string)this.dataGridViewMessages.SelectedRows[0].Cells["ColumnAction"].Value;
                 else return null;
 
@@ -125,6 +125,8 @@ namespace LocalRepositoryConsole.UserControls
                 OperationDescriptionCollection operations = importer.ImportAllContracts().FirstOrDefault().Operations;
 
                 this.dataGridViewMessages.Rows.Clear();
+                // Reset with the rows so the first click after a reload always loads its details.
+                this.selectedRow = -1;
                 this.dataGridViewMessages.Columns["ColumnSelect"].Visible = true;
 
                 // for e/o operation create a row
@@ -141,7 +143,7 @@ namespace LocalRepositoryConsole.UserControls
                         this.dataGridViewMessages.Rows.Add(new Object[] { false, operation.Name, "1.0.0.0", operation.Messages[1].Action,
                             operation.Messages[1].Direction.ToString(), operation.Messages[1].Body.WrapperNamespace, operation.Messages[1].Body.WrapperName, operation.Messages[1].ProtectionLevel.ToString() });
                 }
-                if (dataGridViewMessages.Rows.Count > 1)
+                if (dataGridViewMessages.Rows.Count > 0)
                 {
                     LoadMessage(importer, dataGridViewMessages.Rows[0]); 
                     dataGridViewMessages.Sort(dataGridViewMessages.Columns["ColumnName"], ListSortDirection.Ascending);
@@ -224,7 +226,7 @@ namespace LocalRepositoryConsole.UserControls
             // Double-clicking a row shrinks the list to just above its minimum height, giving the
             // detail pane most of the space.
             splitContainer1.SplitterDistance = splitContainer1.Panel1MinSize + 2;
-            // The double-clicked message opens for editing; Finish saves the edit as a message.
+            // The double-clicked message opens for editing; Finish saves the edit into that message.
             this.messageUserControl1.ModifyProperties(this.SelectedMessage);
             this.messageUserControl1.EnableXmlNotepadHeaders = true;
 
@@ -319,6 +321,8 @@ namespace LocalRepositoryConsole.UserControls
                 dataGridViewMessages.Tag = null;
 
                 this.dataGridViewMessages.Rows.Clear();
+                // Reset with the rows so the first click after a reload always loads its details.
+                this.selectedRow = -1;
 
                 LocalRepositoryDataContext ctx = ((LocalRepositorySnapIn)this.view.SnapIn).Repository;
 

@@ -182,6 +182,8 @@ namespace LocalRepositoryConsole.UserControls
             this.dataGridViewOperations.Size = new System.Drawing.Size(793, 164);
             this.dataGridViewOperations.TabIndex = 0;
             this.dataGridViewOperations.MouseClick += new System.Windows.Forms.MouseEventHandler(this.dataGridViewOperations_MouseClick);
+            // A sort moves the rows, so the next click loads its row again.
+            this.dataGridViewOperations.Sorted += delegate(object sender, System.EventArgs e) { this.selectedRow = -1; };
             this.dataGridViewOperations.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.dataGridViewOperations_MouseDoubleClick);
             // 
             // ColumnEnableSelect
@@ -825,7 +827,7 @@ namespace LocalRepositoryConsole.UserControls
         private void tabControlMessages_DoubleClick(object sender, EventArgs e)
         {
             // Max Size for messages
-            splitContainer1.SplitterDistance = splitContainer1.ClientSize.Height;
+            splitContainer1.SplitterDistance = splitContainer1.Panel1MinSize;
         }
         private void tabControlMessages_Selected(object sender, TabControlEventArgs e)
         {
@@ -898,6 +900,8 @@ namespace LocalRepositoryConsole.UserControls
                 // saving and ListOfOperations.
                 dataGridViewOperations.Tag = importer;
                 dataGridViewOperations.Rows.Clear();
+                // Reset with the rows so the first click after a reload always loads its messages.
+                selectedRow = -1;
                 // for WCF v3.5, there is no way to pass the documentation annotation 
 
                 System.Web.Services.Description.PortTypeCollection ptc = importer.WsdlDocuments[0].PortTypes;
@@ -1068,6 +1072,8 @@ namespace LocalRepositoryConsole.UserControls
                 dataGridViewOperations.Tag = null;
 
                 dataGridViewOperations.Rows.Clear();
+                // Reset with the rows so the first click after a reload always loads its messages.
+                selectedRow = -1;
 
                 LocalRepositoryDataContext dataContext = ((LocalRepositorySnapIn)view.SnapIn).Repository;
                 IQueryable<Operation> operationQuery = null;
@@ -1090,7 +1096,7 @@ namespace LocalRepositoryConsole.UserControls
                     // The values follow the column order. Missing message and policy ids become
                     // empty strings, so the hidden columns always hold strings.
                     dataGridViewOperations.Rows.Add(new object[] { bEnableSelect, false, 
-                        string.IsNullOrEmpty(operationsTag)?false:(operationsTag.IndexOf(id) > 0)?true:false,
+                        string.IsNullOrEmpty(operationsTag)?false:(operationsTag.IndexOf(id) >= 0)?true:false,
                         operation.name, operation.version, 
                         operation.action, operation.replyAction, operation.isOneWay.ToString(), operation.isInitiating.ToString(), operation.isTerminating.ToString(),
                         operation.ProtectionLevel1.name, operation.description, operation.createdDT.ToString(), operation.updatedDT.ToString(), 

@@ -22,9 +22,10 @@ namespace LocalRepositoryConsole.UserControls
 
         protected override void WndProc(ref System.Windows.Forms.Message m)
         {
-            // This control must be hosted directly in a Popup. Resize messages the popup handles
-            // are consumed here and never reach the base handler.
-            if ((this.Parent as PopupControl.Popup).ProcessResizing(ref m) == true)
+            // Resize messages the hosting popup handles are consumed here and never reach the base
+            // handler. Outside a popup every message goes to the base handler.
+            PopupControl.Popup popup = this.Parent as PopupControl.Popup;
+            if (popup != null && popup.ProcessResizing(ref m) == true)
             {
                 return;
             }
