@@ -62,7 +62,7 @@ namespace LocalRepositoryConsole.Tests
                 EndpointsNode node = TestRepository.Node<EndpointsNode>(window);
                 window.ShowView(node);
                 window.ShowView(node, "Modify Endpoint");
-                // The list closed above stays subscribed to the node: it must ignore the delete and refresh.
+                // The node drops the list closed above: the delete and refresh reach the open list once.
                 Control list = window.ShowView(node).Control;
                 Click(list, "dataGridViewEndpoints", "Billing");
                 Assert.Equal(new[] { "Are you shure to delete this resource from repository?" },

@@ -214,8 +214,7 @@ namespace LocalRepositoryConsole.UserControls
 
         public void LoadEndpoints()
         {
-            // The control of a closed view stays subscribed to the node's events; once disposed
-            // it ignores them.
+            // A control whose view has been closed is disposed and ignores the call.
             if (IsDisposed) return;
             try
             {
