@@ -214,8 +214,6 @@ namespace LocalRepositoryConsole.UserControls
 
         public void LoadEndpoints()
         {
-            // A control whose view has been closed is disposed and ignores the call.
-            if (IsDisposed) return;
             try
             {
                 dataGridViewEndpoints.Rows.Clear();
@@ -250,7 +248,6 @@ namespace LocalRepositoryConsole.UserControls
         public bool DeleteSelectedEndpoint()
         {
             bool deleted = false;
-            if (IsDisposed) return deleted;
             try
             {
                 this.Cursor = Cursors.WaitCursor;

@@ -1187,18 +1187,23 @@ namespace LocalRepositoryConsole.UserControls
                     LocalRepositoryConsole.Message message = repository.Messages.FirstOrDefault(
                         e => e.name == textBoxName.Text && e.version == maskedTextBoxVersion.Text
                         && e.Schema.@namespace == ns && e.sourceUrl == sourceUrl);
+                    // Read once for either branch, and parsed before a stored message is touched.
+                    // description length <- 512
+                    string description = (string.IsNullOrEmpty(textBoxDescription.Text) ? "" : textBoxDescription.Text.Substring(0, Math.Min(510, textBoxDescription.Text.Length)));
+                    XElement body = string.IsNullOrEmpty(textBoxSchema.Text) ? null : XElement.Parse(textBoxSchema.Text);
+                    XElement headers = string.IsNullOrEmpty(this.headersUserControl1.Headers) ? null : XElement.Parse(this.headersUserControl1.Headers);
                     if (messageId.HasValue && (message == null || message.id == messageId.Value))
                     {
                         // Version, direction and action stay as stored.
                         message = repository.Messages.First(e => e.id == messageId.Value);
                         message.name = textBoxName.Text;
                         message.protectionLevel = protectionLevel;
-                        message.description = (string.IsNullOrEmpty(textBoxDescription.Text) ? "" : textBoxDescription.Text.Substring(0, Math.Min(510, textBoxDescription.Text.Length)));
+                        message.description = description;
                         message.schemaType = comboBoxType.Text;
                         message.schemaId = schemaId;
                         message.sourceUrl = sourceUrl;
-                        message.body = string.IsNullOrEmpty(textBoxSchema.Text) ? null : XElement.Parse(textBoxSchema.Text);
-                        message.headers = string.IsNullOrEmpty(this.headersUserControl1.Headers) ? null : XElement.Parse(this.headersUserControl1.Headers);
+                        message.body = body;
+                        message.headers = headers;
                     }
                     else if (message == null)
                     {
@@ -1210,16 +1215,15 @@ namespace LocalRepositoryConsole.UserControls
                             action = textBoxAction.Text,
                             direction = comboBoxDirection.Text == "Input" ? false : true,
                             protectionLevel = protectionLevel,
-                            // description length <- 512
-                            description = (string.IsNullOrEmpty(textBoxDescription.Text) ? "" : textBoxDescription.Text.Substring(0, Math.Min(510, textBoxDescription.Text.Length))),
+                            description = description,
                             createdDT = DateTime.Now,
                             schemaType = comboBoxType.Text,
                             schemaId = schemaId,
                             isTyped = false,
                             sourceUrl = sourceUrl,
                             typeFullName = string.Empty,
-                            body = string.IsNullOrEmpty(textBoxSchema.Text) ? null : XElement.Parse(textBoxSchema.Text),
-                            headers = string.IsNullOrEmpty(this.headersUserControl1.Headers) ? null : XElement.Parse(this.headersUserControl1.Headers)
+                            body = body,
+                            headers = headers
                         };
                         repository.Messages.InsertOnSubmit(message);
                     }
