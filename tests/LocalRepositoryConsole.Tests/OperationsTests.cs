@@ -80,12 +80,14 @@ namespace LocalRepositoryConsole.Tests
                 Assert.Empty(Dialogs.Answer("Abort", () => window.RunAction(node, "Compile Operation")));
 
                 // After a Refresh or a sort, a click on the row index clicked before shows the messages of its row.
+                TextBox inputName = Find<TextBox>(Find<Control>(list, "messageUserControlInput"), "textBoxName");
                 window.Refresh(node);
                 Click(list, "dataGridViewOperations", "PlaceOrder", "ColumnName");
-                Assert.Equal("PlaceOrder", Find<TextBox>(Find<Control>(list, "messageUserControlInput"), "textBoxName").Text);
-                Find<DataGridView>(list, "dataGridViewOperations").Sort(Find<DataGridView>(list, "dataGridViewOperations").Columns["ColumnName"], System.ComponentModel.ListSortDirection.Descending);
+                Assert.Equal("PlaceOrder", inputName.Text);
+                DataGridView grid = Find<DataGridView>(list, "dataGridViewOperations");
+                grid.Sort(grid.Columns["ColumnName"], System.ComponentModel.ListSortDirection.Descending);
                 Click(list, "dataGridViewOperations", "GetOrder", "ColumnName");
-                Assert.Equal("GetOrder", Find<TextBox>(Find<Control>(list, "messageUserControlInput"), "textBoxName").Text);
+                Assert.Equal("GetOrder", inputName.Text);
                 Click(list, "dataGridViewOperations", "PlaceOrder", "ColumnName");
 
                 // A double-click on the message tabs gives the messages the most room.
