@@ -4,7 +4,7 @@ using Xunit;
 namespace LocalRepository.Tests
 {
     /// <summary>
-    /// J3, J4: ConsoleHostApplication.exe with its own .config.
+    /// ConsoleHostApplication.exe with its own .config.
     /// </summary>
     public class ConsoleHostTests : IDisposable
     {

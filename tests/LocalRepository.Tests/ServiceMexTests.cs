@@ -18,7 +18,7 @@ namespace LocalRepository.Tests
     }
 
     /// <summary>
-    /// J1, J2: ExampleHost.exe on a repository file made from database/LocalRepository.sql in its working folder.
+    /// ExampleHost.exe on a repository file made from database/LocalRepository.sql in its working folder.
     /// </summary>
     public class ServiceMexTests : IDisposable
     {

@@ -9,7 +9,7 @@ using Xunit;
 namespace LocalRepositoryConsole.Tests
 {
     /// <summary>
-    /// J8: the bindings of the repository under the Bindings node.
+    /// The bindings of the repository under the Bindings node.
     /// </summary>
     public class BindingsTests
     {

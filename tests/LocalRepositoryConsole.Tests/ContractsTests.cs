@@ -10,7 +10,7 @@ using static LocalRepositoryConsole.Tests.OperationsTests;
 namespace LocalRepositoryConsole.Tests
 {
     /// <summary>
-    /// J9: the contracts of the repository under the Contracts node, with their operations and endpoints.
+    /// The contracts of the repository under the Contracts node, with their operations and endpoints.
     /// </summary>
     public class ContractsTests
     {

@@ -14,7 +14,7 @@ using Xunit;
 namespace LocalRepositoryConsole.Tests
 {
     /// <summary>
-    /// J6: the endpoints of the repository under the Endpoints node.
+    /// The endpoints of the repository under the Endpoints node.
     /// </summary>
     public class EndpointsTests
     {

@@ -11,7 +11,7 @@ using Xunit;
 namespace LocalRepositoryConsole.Tests
 {
     /// <summary>
-    /// J11: the messages of the repository under the Messages node.
+    /// The messages of the repository under the Messages node.
     /// </summary>
     public class MessagesTests
     {

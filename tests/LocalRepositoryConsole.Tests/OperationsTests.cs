@@ -18,7 +18,7 @@ using Xunit;
 namespace LocalRepositoryConsole.Tests
 {
     /// <summary>
-    /// J10: operations imported from a WSDL file, listed, updated and deleted under the Operations node.
+    /// Operations imported from a WSDL file, listed, updated and deleted under the Operations node.
     /// </summary>
     public class OperationsTests
     {

@@ -9,7 +9,7 @@ using Xunit;
 namespace LocalRepositoryConsole.Tests
 {
     /// <summary>
-    /// J12: the schemas of the repository under the Schemas node.
+    /// The schemas of the repository under the Schemas node.
     /// </summary>
     public class SchemasTests
     {

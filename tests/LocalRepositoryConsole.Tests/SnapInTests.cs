@@ -11,7 +11,7 @@ using Xunit;
 namespace LocalRepositoryConsole.Tests
 {
     /// <summary>
-    /// J5: expanding the snap-in's root connects to the repository through the connection dialog.
+    /// Expanding the snap-in's root connects to the repository through the connection dialog.
     /// </summary>
     public class SnapInTests
     {

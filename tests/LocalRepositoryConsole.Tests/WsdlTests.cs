@@ -10,7 +10,7 @@ using static LocalRepositoryConsole.Tests.EndpointsTests;
 namespace LocalRepositoryConsole.Tests
 {
     /// <summary>
-    /// J7: the WSDL resources under the Endpoints node.
+    /// The WSDL resources under the Endpoints node.
     /// </summary>
     public class WsdlTests
     {
