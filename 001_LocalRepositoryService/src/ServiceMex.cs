@@ -22,25 +22,24 @@ namespace LocalRepositoryService
             string path = message.Headers.To.AbsolutePath; //the service URI
             // The whole query without its '?', unescaped, is the name, so "?Orders" looks up the row
             // named "Orders".
-            var obj = new { name = Uri.UnescapeDataString(message.Headers.To.Query.Trim(new char[] { '?' })) }; //query string, the name of the Wsdl
-            string fragment = message.Headers.To.Fragment.Trim(new char[] { '#' }); //fragment, not used
+            string name = Uri.UnescapeDataString(message.Headers.To.Query.Trim(new char[] { '?' })); //query string, the name of the Wsdl
 
             #region SERVICE RECOGNITION Wsdl/?name=
             // The path is compared with case ignored, as the address filter does; any other path or
             // an empty name throws NotImplementedException.
-            if (path.ToLower() == "/repository/mex" && !string.IsNullOrEmpty(obj.name))
+            if (path.ToLower() == "/repository/mex" && !string.IsNullOrEmpty(name))
             {
                 string wsdl = string.Empty;
                 using (var db = new RepositoryDataContext())
                 {
                     // With duplicate names, which matching row comes first is not defined.
-                    var item = db.Wsdls.FirstOrDefault(e => e.name == obj.name);
+                    var item = db.Wsdls.FirstOrDefault(e => e.name == name);
                     if (item != null)
                         wsdl = item.metadata.ToString();
                 }
                 // Metadata is NOT NULL, so an empty string here means no row matched.
                 if (string.IsNullOrEmpty(wsdl))
-                    throw new Exception(string.Format("Wsdl '{0}' doesn't exist in the repository",obj.name));
+                    throw new Exception(string.Format("Wsdl '{0}' doesn't exist in the repository",name));
 
                 doc.LoadXml(wsdl);
                 return new GetResponse(false) { Resource = doc.DocumentElement }.CreateMessage();

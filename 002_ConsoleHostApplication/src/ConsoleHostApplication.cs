@@ -18,28 +18,25 @@ namespace ConsoleHostApplication
 
         public static void ShowMessage(Message message)
         {
-            Message retValue = default(Message);
-
             // A Message body can be read only once, so the buffered copy lets ShowMessage write it
             // out without consuming a fresh instance; Int32.MaxValue places no practical size cap
             // on the buffer.
             using (MessageBuffer mb = message.CreateBufferedCopy(Int32.MaxValue))
             {
 
-                retValue = mb.CreateMessage();
+                Message copy = mb.CreateMessage();
 
                 // Faults print in red, all other messages in yellow; the color is reset after
                 // writing.
-                Console.ForegroundColor = (retValue.IsFault ? ConsoleColor.Red : ConsoleColor.Yellow);
+                Console.ForegroundColor = (copy.IsFault ? ConsoleColor.Red : ConsoleColor.Yellow);
 
                 StringBuilder sb = new StringBuilder();
-                StringBuilder x = sb;
                 XmlWriterSettings settings = new XmlWriterSettings();
                 settings.OmitXmlDeclaration = true;
                 settings.Indent = true;
-                using (XmlWriter w = XmlWriter.Create(x, settings))
+                using (XmlWriter w = XmlWriter.Create(sb, settings))
                 {
-                    retValue.WriteMessage(w);
+                    copy.WriteMessage(w);
                     w.Flush();
                 }
                 Console.WriteLine(sb.ToString());

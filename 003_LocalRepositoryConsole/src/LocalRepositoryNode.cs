@@ -42,8 +42,6 @@ namespace LocalRepositoryConsole
                 ConnectionToLocalRepository diag = new ConnectionToLocalRepository();
                 if (diag.ShowDialog() == DialogResult.OK)
                 {
-                    string conn;
-
                     SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder();
                     // A null server or database from the dialog becomes an empty string, because
                     // the builder's setters do not accept null.
@@ -52,17 +50,16 @@ namespace LocalRepositoryConsole
                     // Windows authentication is used, so the connection string never carries a
                     // user name or password.
                     builder.IntegratedSecurity = true;
-                    conn = builder.ConnectionString;
 
-                    LocalRepositoryDataContext Repository = new LocalRepositoryDataContext(conn);
+                    LocalRepositoryDataContext repository = new LocalRepositoryDataContext(builder.ConnectionString);
 
                     // DatabaseExists is checked before the context is stored, so an unreachable or
                     // missing database never reaches the snap-in.
-                    if (!Repository.DatabaseExists())
-                        throw new Exception(string.Format("Database access failed on '{0}'. Please close the MMC.", Repository.Connection.ConnectionString));
+                    if (!repository.DatabaseExists())
+                        throw new Exception(string.Format("Database access failed on '{0}'. Please close the MMC.", repository.Connection.ConnectionString));
 
                     // Store the DataContext instance for later use.
-                    (this.SnapIn as LocalRepositorySnapIn).Repository = Repository;
+                    (this.SnapIn as LocalRepositorySnapIn).Repository = repository;
 
                     // Dynamically create our node hierarchy.
                     this.Children.Add(new ContractModelNode());

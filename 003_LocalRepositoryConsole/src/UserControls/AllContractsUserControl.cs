@@ -70,9 +70,9 @@ namespace LocalRepositoryConsole.UserControls
 
             this.SubscribeEventOperationSelect(new SelectEventHandler(OnOperationSelect));
 
-            if (((Microsoft.ManagementConsole.View)view).ScopeNode is LocalRepositoryConsole.ContractModel.ContractsNode)
+            if (view.ScopeNode is LocalRepositoryConsole.ContractModel.ContractsNode)
                 {
-                LocalRepositoryConsole.ContractModel.ContractsNode node = ((Microsoft.ManagementConsole.View)view).ScopeNode as LocalRepositoryConsole.ContractModel.ContractsNode;
+                LocalRepositoryConsole.ContractModel.ContractsNode node = view.ScopeNode as LocalRepositoryConsole.ContractModel.ContractsNode;
 
                 this.RaiseEventContractSelect +=
                     delegate(object source, SelectEventArgs e)

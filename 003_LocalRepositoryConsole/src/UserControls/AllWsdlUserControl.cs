@@ -31,9 +31,9 @@ namespace LocalRepositoryConsole.UserControls
 		{
 			this.view = view;
 			base.Initialize(view);
-			if (((View)view).ScopeNode is WsdlNode)
+			if (view.ScopeNode is WsdlNode)
 			{
-				ContractModel.WsdlNode node = ((View)view).ScopeNode as ContractModel.WsdlNode;
+				ContractModel.WsdlNode node = view.ScopeNode as ContractModel.WsdlNode;
 				node.RaiseEventOnRefresh += (object source, EventArgs args) =>
 				{
 					this.ClearWsdl();
@@ -85,7 +85,7 @@ namespace LocalRepositoryConsole.UserControls
 		}
 		protected override void OnWsdlClick()
 		{
-			((View)this.view).ScopeNode.EnabledStandardVerbs |= StandardVerbs.Delete;
+			this.view.ScopeNode.EnabledStandardVerbs |= StandardVerbs.Delete;
 			base.OnWsdlClick();
 		}
 	}

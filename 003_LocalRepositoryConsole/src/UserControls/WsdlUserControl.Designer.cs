@@ -107,7 +107,7 @@ namespace LocalRepositoryConsole.UserControls
 			this.dataGridViewWsdl.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
 			this.dataGridViewWsdl.Size = new System.Drawing.Size(887, 188);
 			this.dataGridViewWsdl.TabIndex = 0;
-			this.dataGridViewWsdl.MouseClick += new System.Windows.Forms.MouseEventHandler(this.dataGridViewSchemas_MouseClick);
+			this.dataGridViewWsdl.MouseClick += new System.Windows.Forms.MouseEventHandler(this.dataGridViewWsdl_MouseClick);
 			// 
 			// ColumnSelect
 			// 

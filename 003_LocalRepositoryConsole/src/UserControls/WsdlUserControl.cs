@@ -10,7 +10,6 @@ namespace LocalRepositoryConsole.UserControls
 	using System.Transactions;
 
 	using Microsoft.ManagementConsole;
-	using Contract = LocalRepositoryConsole.ContractModel;
 	#endregion
 
 	public partial class WsdlUserControl : UserControl, IFormViewControl
@@ -77,7 +76,7 @@ namespace LocalRepositoryConsole.UserControls
 			IsWsdlDirty = false;
 		}
 		protected virtual void OnWsdlClick() { }
-		private void dataGridViewSchemas_MouseClick(object sender, MouseEventArgs e)
+		private void dataGridViewWsdl_MouseClick(object sender, MouseEventArgs e)
 		{
 			DataGridView dataGridView = sender as DataGridView;
 			DataGridView.HitTestInfo hitTest = dataGridView.HitTest(e.X, e.Y);
@@ -135,9 +134,9 @@ namespace LocalRepositoryConsole.UserControls
 					    {
 							ep.wsdlId = null;
 						}
-						Wsdl wdl = dc.Wsdls.FirstOrDefault(e => e.id == id);
-						if (wdl == null) throw new Exception("Internal error: the requested wsdl resource doesn't exist in the repository");
-						dc.Wsdls.DeleteOnSubmit(wdl);
+						Wsdl wsdl = dc.Wsdls.FirstOrDefault(e => e.id == id);
+						if (wsdl == null) throw new Exception("Internal error: the requested wsdl resource doesn't exist in the repository");
+						dc.Wsdls.DeleteOnSubmit(wsdl);
 						dc.SubmitChanges();
 						tc.Complete();
 					}

@@ -139,7 +139,6 @@ namespace LocalRepositoryConsole.Views
         private void textBoxAddress_TextChanged(object sender, EventArgs e)
         {
             labelErrorLine.Visible = false;
-            string address = textBoxAddress.Text.Trim();
             buttonModify.Enabled = !string.IsNullOrEmpty(textBoxAddress.Text);
         }
 
