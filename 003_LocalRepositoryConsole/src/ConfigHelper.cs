@@ -111,17 +111,17 @@ namespace LocalRepositoryConsole
                 {
                     // CreateBindingElement is not public on the extension element, hence the
                     // reflection call.
-                    MethodInfo CreateBindingElement = typeof(BindingElementExtensionElement).GetMethod("CreateBindingElement", BindingFlags.NonPublic | BindingFlags.Instance);
-                    foreach (CustomBindingElement binder in bindings.CustomBinding.Bindings)
+                    MethodInfo createBindingElement = typeof(BindingElementExtensionElement).GetMethod("CreateBindingElement", BindingFlags.NonPublic | BindingFlags.Instance);
+                    foreach (CustomBindingElement customBindingElement in bindings.CustomBinding.Bindings)
                     {
-                        if (bindingConfigurationName == binder.Name)
+                        if (bindingConfigurationName == customBindingElement.Name)
                         {
                             CustomBinding customBinding = new CustomBinding();
                             // Elements are added in configuration order, and WCF expects the
                             // transport element last.
-                            foreach (BindingElementExtensionElement bindingElementExtensionElement in binder)
+                            foreach (BindingElementExtensionElement bindingElementExtensionElement in customBindingElement)
                             {
-                                customBinding.Elements.Add((BindingElement)CreateBindingElement.Invoke(bindingElementExtensionElement, null));
+                                customBinding.Elements.Add((BindingElement)createBindingElement.Invoke(bindingElementExtensionElement, null));
                             }
                             return customBinding;
                         }

@@ -117,10 +117,10 @@ namespace LocalRepositoryConsole.UserControls
                 using (TransactionScope transaction = new TransactionScope())
                 {
                     // Look for the binding
-                    Binding data = repository.Bindings.FirstOrDefault(s => s.name == name && s.version == version);
+                    Binding binding = repository.Bindings.FirstOrDefault(s => s.name == name && s.version == version);
 
                     // Check if it already exists
-                    if (data != null)
+                    if (binding != null)
                     {
                         // This throws before Complete, so disposing the scope rolls back. The
                         // catch below shows this message. Duplicates are judged on the name and
@@ -129,7 +129,7 @@ namespace LocalRepositoryConsole.UserControls
                     }
 
                     // Insert the binding resource in the repository
-                    data = new Binding
+                    binding = new Binding
                     {
                         id = Guid.NewGuid(),
                         name = name,
@@ -141,7 +141,7 @@ namespace LocalRepositoryConsole.UserControls
                     };
                     // XElement.Parse in the initializer above throws on malformed XML before
                     // anything is queued for insert.
-                    repository.Bindings.InsertOnSubmit(data);
+                    repository.Bindings.InsertOnSubmit(binding);
                     // SubmitChanges runs inside the ambient TransactionScope, so the lookup and
                     // the insert commit together only when Complete is reached.
                     repository.SubmitChanges();

@@ -196,7 +196,7 @@ namespace LocalRepositoryConsole.UserControls
         /// </summary>
         public override void OnContractClick()
             {
-            (view.ScopeNode).EnabledStandardVerbs |= StandardVerbs.Delete;
+            view.ScopeNode.EnabledStandardVerbs |= StandardVerbs.Delete;
             base.OnContractClick();
             }
 

@@ -38,7 +38,7 @@ namespace LocalRepositoryConsole.UserControls
         private Microsoft.ManagementConsole.FormView view;
 
         public event SelectEventHandler RaiseEventBindingDoubleSelect;
-        public event EventHandler RaiseEventOperationSelect;
+        public event EventHandler RaiseEventBindingSelect;
 
         private System.ComponentModel.IContainer components = null;
         /// <summary>
@@ -237,7 +237,7 @@ namespace LocalRepositoryConsole.UserControls
                 node.RaiseEventOnRefresh += delegate(object source, EventArgs args) { this.ClearBinding(); this.LoadBindings(); };
                 node.RaiseEventOnDelete += delegate(object source, EventArgs args) { if (this.DeleteSelectedBinding()) this.LoadBindings(); };
                 node.RaiseEventOnCompile += delegate(object source, EventArgs args) { this.CompileBinding(this.SelectedBinding); };
-                this.RaiseEventOperationSelect += delegate(object source, EventArgs args) { if (!node.ActionsPaneItems.Contains(itemCompile)) node.ActionsPaneItems.Add(itemCompile); };
+                this.RaiseEventBindingSelect += delegate(object source, EventArgs args) { if (!node.ActionsPaneItems.Contains(itemCompile)) node.ActionsPaneItems.Add(itemCompile); };
             }
         }
         protected virtual void OnBindingClick()
@@ -278,9 +278,9 @@ namespace LocalRepositoryConsole.UserControls
                     }
                 }
                 // This event is raised on every row click, even when the row is unchanged.
-                if (RaiseEventOperationSelect != null)
+                if (RaiseEventBindingSelect != null)
                 {
-                    RaiseEventOperationSelect(sender, new EventArgs());
+                    RaiseEventBindingSelect(sender, new EventArgs());
                 }
             }
         }

@@ -40,7 +40,7 @@ namespace LocalRepositoryConsole.UserControls
 
             // Controls[0] of the XML Notepad form is taken to be its splitter. Double-clicking it
             // resets the list/editor split to half the height.
-            var splitter = ((Control)this.xmlNotepadPanelControl1.XmlNotepadForm).Controls[0];
+            var splitter = this.xmlNotepadPanelControl1.XmlNotepadForm.Controls[0];
             splitter.MouseDoubleClick += (source, e) =>
             {
                 // For example, with a client height of 478 the split is placed at 239.
@@ -224,8 +224,8 @@ namespace LocalRepositoryConsole.UserControls
 
         private void dataGridViewSchemas_MouseClick(object sender, MouseEventArgs e)
         {
-            var dataGridViewEx = sender as DataGridView;
-            var info = dataGridViewEx.HitTest(e.X, e.Y);
+            var dataGridView = sender as DataGridView;
+            var info = dataGridView.HitTest(e.X, e.Y);
             if (info.RowIndex >= 0)
             {
                 OnSchemaClick();
@@ -239,9 +239,9 @@ namespace LocalRepositoryConsole.UserControls
 
                 // A WsdlImporter in the grid Tag marks rows that come from a WSDL import and not
                 // from the repository. LoadSchemas resets Tag to null.
-                if (dataGridViewEx.Tag is WsdlImporter)
+                if (dataGridView.Tag is WsdlImporter)
                 {
-                    var importer = dataGridViewEx.Tag as WsdlImporter;
+                    var importer = dataGridView.Tag as WsdlImporter;
                     this.LoadSchema(importer, this.dataGridViewSchemas.SelectedRows[0]);
                 }
                 else
@@ -270,8 +270,8 @@ namespace LocalRepositoryConsole.UserControls
 
         private void dataGridViewSchemas_MouseDoubleClick(object sender, MouseEventArgs e)
         {
-            var dataGridViewEx = sender as DataGridView;
-            var info = dataGridViewEx.HitTest(e.X, e.Y);
+            var dataGridView = sender as DataGridView;
+            var info = dataGridView.HitTest(e.X, e.Y);
             if (info.RowIndex >= 0)
             {
                 if (RaiseEventSchemaDoubleSelect != null)
@@ -344,9 +344,8 @@ namespace LocalRepositoryConsole.UserControls
 
         private Boolean CompileSchema(SerializerOption option)
         {
-            // Success and Abort/Ignore both return false. The result means "retry requested", not
-            // "compiled".
-            Boolean comp = false;
+            // Success and Abort/Ignore both return false.
+            Boolean retry = false;
             try
             {
                 this.Cursor = Cursors.WaitCursor;
@@ -369,7 +368,7 @@ namespace LocalRepositoryConsole.UserControls
             {
                 // When an inner exception is present, only its message is shown, because that one
                 // holds the repository or generator detail.
-                comp = MessageBox.Show(ex.InnerException == null ? ex.Message : ex.InnerException.Message,
+                retry = MessageBox.Show(ex.InnerException == null ? ex.Message : ex.InnerException.Message,
                         "Compile resource by " + option.Serializer.ToString(),
                         MessageBoxButtons.AbortRetryIgnore,
                         MessageBoxIcon.Error) == System.Windows.Forms.DialogResult.Retry;
@@ -379,7 +378,7 @@ namespace LocalRepositoryConsole.UserControls
                 this.Cursor = Cursors.Default;
             }
 
-            return comp;
+            return retry;
         }
 
         public Boolean DeleteSelectedSchema()
