@@ -120,11 +120,11 @@ namespace LocalRepositoryConsole
                     {
                         // One ContractNamespace attribute per XML namespace maps it to the CLR
                         // namespace made above.
-                        CodeAttributeDeclaration serializableAttribute =
+                        CodeAttributeDeclaration contractNamespaceAttribute =
                           new CodeAttributeDeclaration(typeof(System.Runtime.Serialization.ContractNamespaceAttribute).FullName,
                           new CodeAttributeArgument(new CodePrimitiveExpression(ns)),
                           new CodeAttributeArgument("ClrNamespace", new CodePrimitiveExpression(namespaces[ns])));
-                        ccu.AssemblyCustomAttributes.Add(serializableAttribute);
+                        ccu.AssemblyCustomAttributes.Add(contractNamespaceAttribute);
                     }
                 }
                 return ccu;

@@ -59,7 +59,7 @@ namespace LocalRepositoryConsole.UserControls
             this.comboBoxType.Size = new System.Drawing.Size(211, 21);
             this.comboBoxType.Sorted = true;
             this.comboBoxType.TabIndex = 8;
-            this.comboBoxType.SelectedIndexChanged += new System.EventHandler(this.comboBoxType_TextChanged);
+            this.comboBoxType.SelectedIndexChanged += new System.EventHandler(this.comboBoxType_SelectedIndexChanged);
             // 
             // comboBoxSchema
             // 

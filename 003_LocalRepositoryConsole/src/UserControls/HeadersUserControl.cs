@@ -98,15 +98,15 @@ namespace LocalRepositoryConsole.UserControls
 
             try
             {
-                LocalRepositoryDataContext repository = (((LocalRepositorySnapIn)_view.SnapIn).Repository);
-                string name = comboBoxSchema.Text;
+                LocalRepositoryDataContext repository = ((LocalRepositorySnapIn)_view.SnapIn).Repository;
+                string ns = comboBoxSchema.Text;
                 Guid id = new Guid((string)comboBoxSchema.Tag);
 
                 comboBoxType.Items.Clear();
 
                 // A schema is matched on both namespace and id. If no row matches, FirstOrDefault
                 // returns null and reading schema1 throws, which the catch reports.
-                var schema = repository.Schemas.FirstOrDefault(item => item.@namespace == name && item.id == id).schema1;
+                var schema = repository.Schemas.FirstOrDefault(item => item.@namespace == ns && item.id == id).schema1;
                 if (schema == null)
                     throw new Exception("Selected schema doesn't exist in the repository");
 
@@ -154,7 +154,7 @@ namespace LocalRepositoryConsole.UserControls
 
         }
 
-        private void comboBoxType_TextChanged(object sender, EventArgs e)
+        private void comboBoxType_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (String.IsNullOrEmpty(comboBoxType.Text))
                 buttonAddHeader.Enabled = false;
@@ -166,7 +166,7 @@ namespace LocalRepositoryConsole.UserControls
         {
             try
             {
-                LocalRepositoryDataContext repository = (((LocalRepositorySnapIn)_view.SnapIn).Repository);
+                LocalRepositoryDataContext repository = ((LocalRepositorySnapIn)_view.SnapIn).Repository;
 
                 if (comboBoxSchema.Tag == null)
                     throw new NullReferenceException("Schema Id can not be null");

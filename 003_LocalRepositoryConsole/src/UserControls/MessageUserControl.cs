@@ -209,7 +209,7 @@ namespace LocalRepositoryConsole.UserControls
             this.comboBoxType.Name = "comboBoxType";
             this.comboBoxType.Size = new System.Drawing.Size(303, 21);
             this.comboBoxType.TabIndex = 3;
-            this.comboBoxType.SelectedIndexChanged += new System.EventHandler(this.comboBoxType_TextChanged);
+            this.comboBoxType.SelectedIndexChanged += new System.EventHandler(this.comboBoxType_SelectedIndexChanged);
             // 
             // comboBoxSchema
             // 
@@ -545,23 +545,23 @@ namespace LocalRepositoryConsole.UserControls
                 // Passing a validation handler makes Read and Compile report schema errors to it
                 // instead of throwing. OnSchemaValidationHandler ignores them, so a schema with
                 // errors still loads as far as it can.
-                XmlSchema s1 = XmlSchema.Read(XmlReader.Create(new System.IO.StringReader(schema.ToString())), new ValidationEventHandler(OnSchemaValidationHandler));
+                XmlSchema xmlSchema = XmlSchema.Read(XmlReader.Create(new System.IO.StringReader(schema.ToString())), new ValidationEventHandler(OnSchemaValidationHandler));
 
-                if (s1 == null)
+                if (xmlSchema == null)
                     throw new Exception("Error to create a schema from repository");
 
-                s1.Compile(new ValidationEventHandler(OnSchemaValidationHandler));
+                xmlSchema.Compile(new ValidationEventHandler(OnSchemaValidationHandler));
 
                 // Only global elements with no ref and no named type are listed, meaning elements
                 // that carry their own anonymous type. Elements typed by a named type are reached
                 // through the named type listed below.
-                foreach (XmlSchemaElement e1 in s1.Elements.Values)
+                foreach (XmlSchemaElement element in xmlSchema.Elements.Values)
                 {
-                    if (e1.RefName.IsEmpty && String.IsNullOrEmpty(e1.SchemaTypeName.Name))
-                        this.comboBoxType.Items.Add(e1.QualifiedName.Name);
+                    if (element.RefName.IsEmpty && String.IsNullOrEmpty(element.SchemaTypeName.Name))
+                        this.comboBoxType.Items.Add(element.QualifiedName.Name);
                 }
 
-                foreach (XmlSchemaType t in s1.SchemaTypes.Values)
+                foreach (XmlSchemaType t in xmlSchema.SchemaTypes.Values)
                 {
                     this.comboBoxType.Items.Add(t.QualifiedName.Name);
                 }
@@ -569,9 +569,9 @@ namespace LocalRepositoryConsole.UserControls
                 // The empty entry lets the user clear the type, which also clears the body.
                 this.comboBoxType.Items.Add(String.Empty);
 
-                // The compiled schema is kept in the Tag for comboBoxType_TextChanged, which needs
-                // it to build the sample body.
-                this.comboBoxType.Tag = s1;
+                // The compiled schema is kept in the Tag for comboBoxType_SelectedIndexChanged, which
+                // needs it to build the sample body.
+                this.comboBoxType.Tag = xmlSchema;
                 // Items are the listed types followed by the empty entry. With two types and the
                 // blank, Count is 3 and index 1 selects the second type. With one type or only the
                 // blank, index 0 selects it.
@@ -593,7 +593,7 @@ namespace LocalRepositoryConsole.UserControls
         /// name in the schema's target namespace. The same Enabled guard applies as for the schema
         /// combo.
         /// </summary>
-        private void comboBoxType_TextChanged(object sender, EventArgs e)
+        private void comboBoxType_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (!comboBoxType.Enabled)
                 return;
@@ -769,14 +769,14 @@ namespace LocalRepositoryConsole.UserControls
 
                     // The match is on Type.Name, so the combo text must equal the generated class
                     // name. If two namespaces produce the same name, the first type found wins.
-                    Type mt = assembly.GetTypes().FirstOrDefault(t => t.Name == msgSchemaType);
-                    if (mt == null)
+                    Type messageType = assembly.GetTypes().FirstOrDefault(t => t.Name == msgSchemaType);
+                    if (messageType == null)
                         throw new Exception(string.Format("Can't create type from message '{0}.{1}'", ns, msgSchemaType));
 
                     foreach (MessageHeader header in WsdlHelper.LoadXmlHeaders(headers))
                     {
-                        Type ht = assembly.GetTypes().FirstOrDefault(t => t.Name == header.Name);
-                        if (ht == null)
+                        Type headerType = assembly.GetTypes().FirstOrDefault(t => t.Name == header.Name);
+                        if (headerType == null)
                             throw new Exception(string.Format("Can't create type from header '{0}.{1}'", header.Namespace, header.Name));
                     }
 
@@ -825,7 +825,7 @@ namespace LocalRepositoryConsole.UserControls
 
         public void ShowProperties(Guid messageId)
         {
-            if (Guid.Equals(messageId, Guid.Empty))
+            if (messageId == Guid.Empty)
             {
                 this.messageId = null;
                 labelId.Visible = false;
@@ -858,7 +858,7 @@ namespace LocalRepositoryConsole.UserControls
         /// </summary>
         public void ModifyProperties(Guid messageId)
         {
-            if (Guid.Equals(messageId, Guid.Empty))
+            if (messageId == Guid.Empty)
             {
                 this.messageId = null;
                 labelId.Visible = false;
@@ -964,13 +964,13 @@ namespace LocalRepositoryConsole.UserControls
             if (String.IsNullOrEmpty(ns))
                 throw new ArgumentNullException("ns", "The schema namespace must be exist to create a repository resource");
 
-            Schema schema1 = repository.Schemas.FirstOrDefault(s => s.@namespace == ns && s.sourceUrl == sourceUrl);
-            if (schema1 != null)
-                return schema1;
+            Schema storedSchema = repository.Schemas.FirstOrDefault(s => s.@namespace == ns && s.sourceUrl == sourceUrl);
+            if (storedSchema != null)
+                return storedSchema;
 
-            Schema schema2 = collectionSchemas.FirstOrDefault(s => s.@namespace == ns && s.sourceUrl == sourceUrl);
-            if (schema2 != null)
-                return schema2;
+            Schema queuedSchema = collectionSchemas.FirstOrDefault(s => s.@namespace == ns && s.sourceUrl == sourceUrl);
+            if (queuedSchema != null)
+                return queuedSchema;
 
             // SourceUri is filled only when empty, so a location the schema already carries is
             // kept.
@@ -995,11 +995,11 @@ namespace LocalRepositoryConsole.UserControls
 
             // Comparing the serialized XML reuses a stored schema with identical content even when
             // it came from another source URL.
-            foreach (var servicesChema in repository.Schemas.Where(s1 => s1.@namespace == ns))
+            foreach (var sameNamespaceSchema in repository.Schemas.Where(s => s.@namespace == ns))
             {
-                if (servicesChema.schema1.ToString() == newSchema.schema1.ToString())
+                if (sameNamespaceSchema.schema1.ToString() == newSchema.schema1.ToString())
                 {
-                    return servicesChema;
+                    return sameNamespaceSchema;
                 }
             }
             collectionSchemas.Add(newSchema);
@@ -1038,10 +1038,10 @@ namespace LocalRepositoryConsole.UserControls
                 var xmlSchemasToRemove = new System.Collections.Generic.List<XmlSchema>(targetSchemas);
 
                 // Targetschemas are sub-schema in wsdl Types
-                foreach (XmlSchema s1 in targetSchemas)
+                foreach (XmlSchema targetSchema in targetSchemas)
                 {
                     // XmlSchema.Includes holds xsd:include, xsd:import and xsd:redefine; the imports are taken here
-                    foreach (XmlSchemaImport importedSchema in s1.Includes.OfType<XmlSchemaImport>())
+                    foreach (XmlSchemaImport importedSchema in targetSchema.Includes.OfType<XmlSchemaImport>())
                     {
                         Schema imported = null;
                         // If schema can be imported with attribute namespace -> save it
@@ -1094,18 +1094,18 @@ namespace LocalRepositoryConsole.UserControls
                 }
 
                 // Save rest of targetschemas
-                foreach (var it in xmlSchemasToRemove)
+                foreach (var remainingSchema in xmlSchemasToRemove)
                 {
-                    if (string.IsNullOrEmpty(it.TargetNamespace))
+                    if (string.IsNullOrEmpty(remainingSchema.TargetNamespace))
                     {
-                        Schema s = CreateSchema(repository, schemas, it, "http://tempuri.org/", mp.SourceUrl);
+                        Schema s = CreateSchema(repository, schemas, remainingSchema, "http://tempuri.org/", mp.SourceUrl);
                         if (string.IsNullOrEmpty(mp.Schema))
                             schema = s;
                     }
                     else
                     {
-                        Schema s = CreateSchema(repository, schemas, it, it.TargetNamespace, mp.SourceUrl);
-                        if (mp.Schema == it.TargetNamespace)
+                        Schema s = CreateSchema(repository, schemas, remainingSchema, remainingSchema.TargetNamespace, mp.SourceUrl);
+                        if (mp.Schema == remainingSchema.TargetNamespace)
                             schema = s;
                     }
                 }
@@ -1129,7 +1129,7 @@ namespace LocalRepositoryConsole.UserControls
                         name = mp.Name,
                         version = mp.Version,
                         action = mp.Action,
-                        direction = mp.Direction == "Input" ? false : true,
+                        direction = mp.Direction != "Input",
                         protectionLevel = 0,
                         // description length <- 512
                         description = (string.IsNullOrEmpty(mp.Description) ? "" : mp.Description.Substring(0, Math.Min(510,mp.Description.Length))),
@@ -1156,13 +1156,13 @@ namespace LocalRepositoryConsole.UserControls
 
         /// <summary>
         /// Saves the message built in the panel: a message opened in modify mode is updated, any
-        /// other is inserted. It returns true only when the save and the commit both succeed,
-        /// despite the variable's name. The caller relies on that to remove the Generated Types
-        /// tab. Every error, including a duplicate, ends in a message box and a false return.
+        /// other is inserted. It returns true only when the save and the commit both succeed.
+        /// The caller relies on that to remove the Generated Types tab. Every error, including a
+        /// duplicate, ends in a message box and a false return.
         /// </summary>
         public bool SaveMessage()
         {
-            bool retry = false;
+            bool saved = false;
             try
             {
                 LocalRepositoryDataContext repository = ((LocalRepositorySnapIn)view.SnapIn).Repository;
@@ -1213,7 +1213,7 @@ namespace LocalRepositoryConsole.UserControls
                             name = textBoxName.Text,
                             version = maskedTextBoxVersion.Text,
                             action = textBoxAction.Text,
-                            direction = comboBoxDirection.Text == "Input" ? false : true,
+                            direction = comboBoxDirection.Text != "Input",
                             protectionLevel = protectionLevel,
                             description = description,
                             createdDT = DateTime.Now,
@@ -1236,14 +1236,14 @@ namespace LocalRepositoryConsole.UserControls
                     repository.SubmitChanges();
                     transactionScope.Complete();
                 }
-                retry = true;
+                saved = true;
             }
             catch (Exception ex)
             {
                 MessageBox.Show(ex.InnerException == null ? ex.Message : ex.InnerException.Message,
                     "Saving resource", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-            return retry;
+            return saved;
         }
 
         #endregion Public
