@@ -595,16 +595,16 @@ namespace LocalRepositoryConsole.UserControls
         {
             get
             {
-                int ct = 0;
+                int count = 0;
                 foreach (DataGridViewRow row in dataGridViewOperations.Rows)
                 {
                     // Every loader fills ColumnSelect with a bool, so the unboxing cast holds for
                     // all rows.
                     if (!(bool)row.Cells["ColumnSelect"].Value)
                         continue;
-                    ct++;
+                    count++;
                 }
-                return ct;
+                return count;
             }
         }
 
@@ -619,11 +619,11 @@ namespace LocalRepositoryConsole.UserControls
             try
             {
                 Operation operation = null;
-                foreach (DataGridViewRow dg in dataGridViewOperations.Rows)
+                foreach (DataGridViewRow row in dataGridViewOperations.Rows)
                 {
-                    string operationName = (string)dg.Cells["ColumnName"].Value;
+                    string operationName = (string)row.Cells["ColumnName"].Value;
                     operation = dataContext.Operations.FirstOrDefault(o => o.name == operationName);
-                    dg.Cells["ColumnExist"].Value = operation != null;
+                    row.Cells["ColumnExist"].Value = operation != null;
                 }
             }
             catch { }   // ignore, default is false
@@ -657,8 +657,6 @@ namespace LocalRepositoryConsole.UserControls
             {
                 string action = (string)dataGridViewOperations.SelectedRows[0].Cells["ColumnAction"].Value;
                 string replyAction = (string)dataGridViewOperations.SelectedRows[0].Cells["ColumnReplyAction"].Value;
-                string operationName = (string)dataGridViewOperations.SelectedRows[0].Cells["ColumnName"].Value;
-                string sourceUrl = sourceUrl = (string)dataGridViewOperations.SelectedRows[0].Cells["ColumnSourceUrl"].Value;
 
                 if (!string.IsNullOrEmpty(action) && action != "*")
                     messageUserControlInput.ActionProperty = action;
@@ -792,8 +790,8 @@ namespace LocalRepositoryConsole.UserControls
                 }
                 else
                 {
-                    string guid = (string)dataGridViewOperations.Rows[hitTest.RowIndex].Cells["ColumnId"].Value;
-                    LoadMessages(new Guid(guid));
+                    string id = (string)dataGridViewOperations.Rows[hitTest.RowIndex].Cells["ColumnId"].Value;
+                    LoadMessages(new Guid(id));
                 }
 
                 if (RaiseEventOperationSelectChanged != null)
@@ -904,17 +902,17 @@ namespace LocalRepositoryConsole.UserControls
                 selectedRow = -1;
                 // for WCF v3.5, there is no way to pass the documentation annotation 
 
-                System.Web.Services.Description.PortTypeCollection ptc = importer.WsdlDocuments[0].PortTypes;
+                System.Web.Services.Description.PortTypeCollection portTypes = importer.WsdlDocuments[0].PortTypes;
                 // Documentation is looked up only in the first port type of the first WSDL
                 // document. Operations not found there get an empty description.
-                IEnumerable< System.Web.Services.Description.Operation> pt = (ptc != null && ptc.Count > 0) ? ptc[0].Operations.Cast< System.Web.Services.Description.Operation>() : null;
+                IEnumerable< System.Web.Services.Description.Operation> portTypeOperations = (portTypes != null && portTypes.Count > 0) ? portTypes[0].Operations.Cast< System.Web.Services.Description.Operation>() : null;
                 foreach (ContractDescription contract in importer.ImportAllContracts())
                 {
                     if (contract.Name == contractName)
                     {
                         foreach (OperationDescription op in contract.Operations)
                         {
-                            System.Web.Services.Description.Operation operation = pt == null ? null : pt.FirstOrDefault(e => e.Name == op.Name);
+                            System.Web.Services.Description.Operation operation = portTypeOperations == null ? null : portTypeOperations.FirstOrDefault(e => e.Name == op.Name);
                             // contract.Description does not liston the documentation annotation
                             string doc = operation == null ? string.Empty : operation.Documentation;
                             // Only the wildcard action "*" is copied from the description, and any
@@ -1080,7 +1078,7 @@ namespace LocalRepositoryConsole.UserControls
 
                 if (!contractId.HasValue)
                 {
-                    operationQuery = dataContext.Operations.Select(s => s);
+                    operationQuery = dataContext.Operations;
                 }
                 else
                 {
@@ -1096,7 +1094,7 @@ namespace LocalRepositoryConsole.UserControls
                     // The values follow the column order. Missing message and policy ids become
                     // empty strings, so the hidden columns always hold strings.
                     dataGridViewOperations.Rows.Add(new object[] { bEnableSelect, false, 
-                        string.IsNullOrEmpty(operationsTag)?false:(operationsTag.IndexOf(id) >= 0)?true:false,
+                        !string.IsNullOrEmpty(operationsTag) && operationsTag.IndexOf(id) >= 0,
                         operation.name, operation.version, 
                         operation.action, operation.replyAction, operation.isOneWay.ToString(), operation.isInitiating.ToString(), operation.isTerminating.ToString(),
                         operation.ProtectionLevel1.name, operation.description, operation.createdDT.ToString(), operation.updatedDT.ToString(), 
@@ -1108,9 +1106,9 @@ namespace LocalRepositoryConsole.UserControls
 
                 if (dataGridViewOperations.Rows.Count > 0)
                 {
-                    string guid = (string)dataGridViewOperations.Rows[0].Cells["ColumnId"].Value;
+                    string id = (string)dataGridViewOperations.Rows[0].Cells["ColumnId"].Value;
                     // The first loaded row's messages are shown.
-                    LoadMessages(new Guid(guid));
+                    LoadMessages(new Guid(id));
                 }
                 else
                 {
@@ -1213,7 +1211,7 @@ namespace LocalRepositoryConsole.UserControls
             {
                 // Disposing without Complete rolls back everything written in this scope,
                 // including the saved messages.
-                if (ts != null) ((IDisposable)ts).Dispose();
+                if (ts != null) ts.Dispose();
             }
 
 
@@ -1253,7 +1251,7 @@ namespace LocalRepositoryConsole.UserControls
                     tabControlMessages.TabPages.Insert(0, tabPageInput);
                     tabControlMessages.SelectedTab = tabControlMessages.TabPages[0];
                 }
-                MessageProperties txt = new MessageProperties()
+                MessageProperties properties = new MessageProperties()
                 {
                     Id = message.id.ToString(),
                     Action = message.action,
@@ -1268,7 +1266,7 @@ namespace LocalRepositoryConsole.UserControls
                     Body = message.body == null ? string.Empty : message.body.ToString(),
                     Headers = message.headers == null ? string.Empty : message.headers.ToString()
                 };
-                messageUserControlInput.ShowProperties(txt);
+                messageUserControlInput.ShowProperties(properties);
             }
             else
             {
@@ -1287,7 +1285,7 @@ namespace LocalRepositoryConsole.UserControls
                     tabControlMessages.TabPages.Insert(index, tabPageOutput);
                     tabControlMessages.SelectedTab = tabControlMessages.TabPages[0];
                 }
-                MessageProperties txt = new MessageProperties()
+                MessageProperties properties = new MessageProperties()
                 {
                     Id = message.id.ToString(),
                     Action = message.action,
@@ -1302,7 +1300,7 @@ namespace LocalRepositoryConsole.UserControls
                     Body = message.body == null ? string.Empty : message.body.ToString(),
                     Headers = message.headers == null ? string.Empty : message.headers.ToString()
                 };
-                messageUserControlOutput.ShowProperties(txt);
+                messageUserControlOutput.ShowProperties(properties);
             }
             else
             {
@@ -1321,7 +1319,7 @@ namespace LocalRepositoryConsole.UserControls
         {
             // The importer is asked again for all contracts on each call, and the first contract
             // matching the stored contract name is used.
-            ContractDescription cd = (dataGridViewOperations.Tag is WsdlImporter) ? (dataGridViewOperations.Tag as WsdlImporter).ImportAllContracts().FirstOrDefault(e => e.Name == this.contractName) : null;
+            ContractDescription contract = (dataGridViewOperations.Tag is WsdlImporter) ? (dataGridViewOperations.Tag as WsdlImporter).ImportAllContracts().FirstOrDefault(e => e.Name == this.contractName) : null;
             List<OperationDescriptionEx> ops = new List<OperationDescriptionEx>();
             foreach (DataGridViewRow row in dataGridViewOperations.Rows)
             {
@@ -1329,10 +1327,10 @@ namespace LocalRepositoryConsole.UserControls
                     continue;
                 string opName = (string)row.Cells["ColumnName"].Value;
                 string id = (string)row.Cells["ColumnId"].Value;
-                if (cd == null)
+                if (contract == null)
                     ops.Add(new OperationDescriptionEx() { Id = id });
                 else
-                    ops.Add(new OperationDescriptionEx() { OperationDescription = cd.Operations.FirstOrDefault(e => e.Name == opName) });
+                    ops.Add(new OperationDescriptionEx() { OperationDescription = contract.Operations.FirstOrDefault(e => e.Name == opName) });
             }
             return ops;
         }
