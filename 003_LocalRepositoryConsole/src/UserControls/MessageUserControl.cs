@@ -1040,7 +1040,8 @@ namespace LocalRepositoryConsole.UserControls
                 // Targetschemas are sub-schema in wsdl Types
                 foreach (XmlSchema targetSchema in targetSchemas)
                 {
-                    // XmlSchema.Includes holds xsd:include, xsd:import and xsd:redefine; the imports are taken here
+                    // XmlSchema.Includes holds xsd:include, xsd:import and xsd:redefine; the imports
+                    // are taken here
                     foreach (XmlSchemaImport importedSchema in targetSchema.Includes.OfType<XmlSchemaImport>())
                     {
                         Schema imported = null;
@@ -1195,7 +1196,7 @@ namespace LocalRepositoryConsole.UserControls
                     if (messageId.HasValue && (message == null || message.id == messageId.Value))
                     {
                         // Version, direction and action stay as stored.
-                        message = repository.Messages.First(e => e.id == messageId.Value);
+                        message = message ?? repository.Messages.First(e => e.id == messageId.Value);
                         message.name = textBoxName.Text;
                         message.protectionLevel = protectionLevel;
                         message.description = description;
